@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LuckyCardResult : MonoBehaviour
+{
+    public string CardNo;
+
+}

@@ -1,0 +1,171 @@
+using Assets.scripts.Utility;
+using UnityEngine;
+
+public static class Static_PrinterVariable
+{
+
+    public static bool IsConnected { get; set; }
+    public static bool HasError { get; set; }
+   
+
+    public enum PrinterCommunicationMode
+    {
+        Bluetooth = 1,
+        Wifi = 0,
+        USB = 2
+    }
+    
+
+    public static PrinterCommunicationMode CommunicationMode { get; set; } = PrinterCommunicationMode.Bluetooth;
+    
+    //Default paper size is 58mm
+    public static bool FiftyEightMM_Paper { get; set; } = true;
+
+    public static int BT_STATE_DISCONNECTED = 0;
+    public static int BT_STATE_LISTEN = 1;
+    public static int BT_STATE_CONNECTING = 2;
+    public static int BT_STATE_CONNECTED = 3;
+    public static int WIFI_STATE_CONNECTED = 4;
+    public static int WIFI_STATE_DISCONNECTED = 5;
+    public static int USB_STATE_CONNECTED = 6;
+    public static int USB_STATE_DISCONNECTED = 7;
+
+    
+    public static int BT_NOT_AVALIBLE = 1000;
+    public static int BT_UNABLE_CONNECT_TO_DEVICE = 1001;
+    public static int BT_CONNECTION_LOST = 1002;
+    public static int CONTEXT_ERROR = 1003;
+    public static int WIFI_SEND_FAILED = 1004;
+    public static int WIFI_CONNECT_ERROR = 1005;
+    public static int USB_NOT_FIND_DEVICE = 1006;
+    public static int USB_NO_PERMISSION = 1007;
+    public static int BT_NO_PERMISSION = 1008;
+    public static int DEVICE_NOT_CONNECTED = 1009;
+    public static int IMAGE_NOT_FONUD = 1010;
+    public static int NULL_POINTER_EXCEPTION = 9999;
+
+    public static ErrorSeverity SeverityByCode(int code)
+    {
+        if (code == BT_STATE_DISCONNECTED || 
+            code == WIFI_STATE_DISCONNECTED || 
+            code == USB_STATE_DISCONNECTED) return ErrorSeverity.Danger;
+
+        return ErrorSeverity.Success;
+    }
+
+    public static string StatusByCode(int statusCode)
+    {
+
+        if (statusCode == BT_STATE_DISCONNECTED)
+        {
+            return "Bluetooth disconnected";
+        }
+        
+        if (statusCode == BT_STATE_LISTEN)
+        {
+            return "Bluetooth is listening";
+        }
+
+        if (statusCode == BT_STATE_CONNECTING)
+        {
+            return "Bluetooth connecting";
+        }
+
+        if ( statusCode == BT_STATE_CONNECTED)
+        {
+            return "Bluetooth connected";
+        }
+
+        if (statusCode == WIFI_STATE_CONNECTED)
+        {
+            return "wifi connected";
+        }
+
+        if (statusCode == WIFI_STATE_DISCONNECTED)
+        {
+            return "wifi disconnected";
+        }
+
+        if (statusCode == USB_STATE_CONNECTED)
+        {
+            return "usb connected";
+        }
+
+        if (statusCode == USB_STATE_DISCONNECTED)
+        {
+            return "usb disconnected";
+        }
+        return "";
+    }
+
+    public static string ErrorByCode(int errorCode)
+    {
+        if (errorCode == BT_NOT_AVALIBLE)
+        {
+            return "Bluetooth is not available on this device";
+        }
+
+        if (errorCode == BT_UNABLE_CONNECT_TO_DEVICE)
+        {
+            return "Unable to connect to Bluetooth";
+        }
+
+        if (errorCode == BT_CONNECTION_LOST)
+        {
+            return "Unable to connect Bluetooth or Bluetooth disconnect";
+        }
+
+
+        if (errorCode == CONTEXT_ERROR)
+        {
+            return "Context error";
+        }
+
+
+        if (errorCode == WIFI_SEND_FAILED)
+        {
+            return "WIFI failed to send data";
+        }
+
+
+        if (errorCode == WIFI_CONNECT_ERROR)
+        {
+            return "WIFI connection failed";
+        }
+
+
+        if (errorCode == USB_NOT_FIND_DEVICE)
+        {
+            return "USB connection failed";
+        }
+
+        if (errorCode == USB_NO_PERMISSION)
+        {
+            return "USB does not have permission";
+        }
+
+        if (errorCode == BT_NO_PERMISSION)
+        {
+            return "Bluetooth has no permissions";
+        }
+
+
+        if (errorCode == DEVICE_NOT_CONNECTED)
+        {
+            return "Device not connected";
+        }
+
+        if (errorCode == IMAGE_NOT_FONUD)
+        {
+            return "Image not found";
+        }
+
+        if (errorCode == NULL_POINTER_EXCEPTION)
+        {
+            return "null pointer exception";
+        }
+        return "";
+    }
+
+
+}
