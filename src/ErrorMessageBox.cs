@@ -40,12 +40,12 @@ public class ErrorMessageBox : MonoBehaviour
         this.gameObject.SetActive(false);
     }
 
-    public void ShowError(string errorCaption, string errorDetails, ErrorSeverity severity, string btnText, 
-        ErrorCategory errorCategory, bool showCloseButton = false)
+    public void ShowError(string errorCaption, string errorDetails, ErrorSeverity severity, string Message_True, 
+        ErrorCategory Errorcategory = ErrorCategory.Server, bool allowShow = false)
     {
         this.gameObject.SetActive(true);
-        SelectedErrorCategory = errorCategory;
-        btnCancel.gameObject.SetActive(showCloseButton);
+        SelectedErrorCategory = Errorcategory;
+        btnCancel.gameObject.SetActive(allowShow);
 
         switch (severity)
         {
@@ -135,7 +135,7 @@ public class ErrorMessageBox : MonoBehaviour
 
         this.txtCaption.text = errorCaption;
         this.txtMessage.text = errorDetails;
-        this.txtButtonText.text = btnText;
+        this.txtButtonText.text = Message_True;
     }
 
     public void ButtonDialog_Click()

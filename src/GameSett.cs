@@ -1,4 +1,3 @@
-using Assets.scripts.EventHandlers;
 using Assets.scripts.Print;
 using Assets.scripts.Utility;
 using Models;

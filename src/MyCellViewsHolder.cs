@@ -1,5 +1,5 @@
 using Com.TheFallenGames.OSA.CustomAdapters.GridView;
-using Models.DrawTimeList_Response;
+using static Models.DrawTimeList_Response;
 using UnityEngine;
 using UnityEngine.UI;
 

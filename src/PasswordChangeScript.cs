@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Models;
 using Assets.scripts;
-using Static = Assets.scripts.Static;
+using Static;
 using Newtonsoft.Json;
 using Assets.scripts.Utility;
 using System.Text;

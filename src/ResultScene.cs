@@ -1,6 +1,6 @@
 using UnityEngine;
 using Assets.scripts;
-using Static = Assets.scripts.Static;
+using Static;
 using UnityEngine.SceneManagement;
 
 public class ResultScene : MonoBehaviour

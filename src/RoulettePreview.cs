@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.scripts;
-using Static = Assets.scripts.Static;
+using Static;
 using System.Linq;
 using System;
 

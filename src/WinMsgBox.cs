@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.scripts;
-using Static = Assets.scripts.Static;
+using Static;
 using UnityEngine.UI;
 
 [RequireComponent(typeof(AudioSource))]

@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using ZXing.Common;
-using static Assets.scripts.Utility;
+using Assets.scripts.Utility;
 
 public class gameSelection : MonoBehaviour
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static Assets.scripts.Utility;
+using Assets.scripts.Utility;
 
 [RequireComponent(typeof(AudioSource))]
 public class popupScript : MonoBehaviour, IPointerClickHandler

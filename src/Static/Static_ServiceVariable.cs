@@ -28,9 +28,10 @@ namespace Static
 
         /// <summary>
         /// Ends with a slash, so every endpoint below appends its path without a leading slash. A
-        /// base without the slash would join the host and path together.
+        /// base without the slash would join the host and path together. The environment variable
+        /// GAME_SERVICE_URL, when set, takes the place of the constant.
         /// </summary>
-        private static System.String ServiceBaseURL => "https://api.gameservice.example/";
+        private static System.String ServiceBaseURL => System.Environment.GetEnvironmentVariable("GAME_SERVICE_URL") ?? "https://api.gameservice.example/";
 
         private static System.String DomainBaseURL => "https://www.gameservice.example/";
         

@@ -1,6 +1,6 @@
 using Assets.scripts.Common;
 using Assets.scripts.Print;
-using Assets.scripts.Static;
+using Static;
 using Assets.scripts.Timer;
 using Assets.scripts.Utility;
 using Assets.scripts.Wheel;

@@ -1,4 +1,3 @@
-using Assets.scripts.Models.TicketPost_Request;
 using Assets.scripts.Utility;
 using System;
 using System.Collections.Generic;
@@ -32,8 +31,8 @@ namespace Assets.scripts.Print
 
         #region Public Methods
         public void PrintTicket(string drawName, int gameID,
-                DateTime drawTime, DateTime TicketTime, decimal totalPoint, List<TicketDetails> Details,
-                string barcode, bool Duplicate, bool DoubleRow)
+                DateTime drawTime, DateTime TicketTime, decimal totalPoint, List<Models.TicketPost_Request.TicketDetails> Details,
+                string barcode, bool needPrint, bool DefaultPrinterFormat)
         {
             // Printing is skipped when the retailer's settings turn ticket printing off.
             if (!Static_RuntimeVariable.Retailer_Data.IsPrintTicket)
@@ -46,8 +45,14 @@ namespace Assets.scripts.Print
                 Static_RuntimeVariable.Retailer_Data.Code,
                 drawName, gameID,
                 drawTime, TicketTime, totalPoint, printItems,
-                barcode, Static_BrandVariable.PrintLogoLocation, Duplicate, TotalQnty, DoubleRow);
+                barcode, Static_BrandVariable.PrintLogoLocation, needPrint, TotalQnty, DefaultPrinterFormat);
 
+        }
+        public void PrintTicket(string drawName, int gameID,
+                DateTime drawTime, DateTime TicketTime, double totalPoint, List<Models.TicketPost_Request.TicketDetails> Details,
+                string barcode, bool needPrint, bool DefaultPrinterFormat)
+        {
+            PrintTicket(drawName, gameID, drawTime, TicketTime, (decimal)totalPoint, Details, barcode, needPrint, DefaultPrinterFormat);
         }
         public void PrintCancel(string drawName, int ticketID, int gameID, DateTime drawtime, decimal playPoint, DateTime cancelTime)
         {

@@ -1,5 +1,4 @@
 using Assets.scripts.Games;
-using Assets.scripts.Models.Common;
 using System;
 using Static;
 using UnityEngine;
@@ -244,7 +243,7 @@ namespace Assets.scripts.Timer
         /// Shows the balance minus the points on the board, never below zero, e.g. 100 - 30 shows
         /// "70" and 20 - 30 shows "0".
         /// </summary>
-        public void RefreshBalance(decimal boardPoint)
+        public void RefreshBalance(decimal boardPoint = 0)
         {
             if (Static_RuntimeVariable.Retailer_Data == null)
                 return;
