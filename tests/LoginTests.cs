@@ -66,8 +66,8 @@ namespace Tests
             PlayerPrefs.Reload();
             Player.Program.Start();
             s.Run("wait 0.1");
-            Assert.Equal("R002", Commands.Find("TextEmail").GetComponent<UnityEngine.UI.InputField>().text);
-            Assert.Equal("pass2", Commands.Find("TextPassword").GetComponent<UnityEngine.UI.InputField>().text);
+            Assert.Equal("R002", s.Text("TextEmail"));
+            Assert.Equal("pass2", s.Text("TextPassword"));
         }
 
         [Fact]

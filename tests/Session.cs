@@ -52,7 +52,7 @@ namespace Tests
 
         public string Run(params string[] commands) => string.Concat(commands.Select(Commands.Run));
 
-        public string Text(string name) => Commands.Find(name).GetComponent<Text>().text;
+        public string Text(string name) => Commands.Find(name).GetComponent<Text>()?.text ?? Commands.Find(name).GetComponent<InputField>().text;
 
         public bool Active(string name) => Commands.Find(name).activeInHierarchy;
 

@@ -48,7 +48,7 @@ namespace GameServer
             random = seed.HasValue ? new Random(seed.Value) : new Random();
             retailers = JsonConvert.DeserializeObject<List<Retailer>>(File.ReadAllText(retailersFile));
             var now = DateTime.Now;
-            start = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0);
+            start = now.AddTicks(-(now.Ticks % TimeSpan.TicksPerSecond));
             listener.Prefixes.Add($"http://127.0.0.1:{port}/");
         }
 
