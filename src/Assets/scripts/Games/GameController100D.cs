@@ -887,6 +887,8 @@ namespace Assets.scripts.Games
             //Show The Popup Message.
             _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_BoardMultiplied,ErrorSeverity.Info);
 
+            //Recalculate the totals
+            StoreBoardData();
             UpdateTotalText();
         }
 
@@ -906,7 +908,7 @@ namespace Assets.scripts.Games
                         {
                             _PlaceItemList.Where(x => x.Item == item.Item && x.ChanceType == item.ChanceID)
                                         .FirstOrDefault()
-                                        .SetQuantity(Convert.ToInt32(item.Point));
+                                        .SetQuantity(Convert.ToInt32(item.Qnty));
                         });
 
             //Show The Popup Message.
