@@ -38,7 +38,9 @@ namespace Tests
             Static_RuntimeVariable.LockUserInput = false;
             Static_RuntimeVariable.AdvanceSelectedCount = 0;
             Application.QuitRequested = false;
-            if (start) Player.Program.Start();
+            if (!start) return;
+            Player.Program.Start();
+            Run("wait 0.1");
         }
 
         public static int FreePort()
