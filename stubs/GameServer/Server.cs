@@ -21,7 +21,11 @@ namespace GameServer
         /// <summary>Bets close this many seconds before a draw.</summary>
         public const int BetCloseSeconds = 5;
 
-        private static readonly JsonSerializerSettings JsonSettings = new JsonSerializerSettings { DateFormatString = "yyyy-MM-ddTHH:mm:ss" };
+        private static readonly JsonSerializerSettings JsonSettings = new JsonSerializerSettings
+        {
+            DateFormatString = "yyyy-MM-ddTHH:mm:ss",
+            Converters = { new PointConverter() }
+        };
 
         private readonly HttpListener listener = new HttpListener();
         private readonly object sync = new object();
@@ -499,6 +503,18 @@ namespace GameServer
             return answer;
         }
         #endregion
+
+        /// <summary>Writes points without a decimal part when they are whole.</summary>
+        private class PointConverter : JsonConverter<decimal>
+        {
+            public override void WriteJson(JsonWriter writer, decimal value, JsonSerializer serializer)
+            {
+                if (value == decimal.Truncate(value)) writer.WriteValue((long)value); else writer.WriteValue(value);
+            }
+
+            public override decimal ReadJson(JsonReader reader, Type objectType, decimal existingValue, bool hasExistingValue, JsonSerializer serializer) =>
+                Convert.ToDecimal(reader.Value);
+        }
 
         public class Retailer
         {

@@ -21,6 +21,11 @@ namespace Player
             { "sceneGame1D", Game1D },
             { "sceneGame2D", Game2D },
             { "sceneGame220", Game220 },
+            { "sceneTicketDetailsNew", TicketScreen },
+            { "sceneGameHistory", TicketScreen },
+            { "sceneLogData", LogScreen },
+            { "sceneReport", ReportScreen },
+            { "sceneResult", ResultScreen },
         };
 
         public static Action Find(string name) => Table.TryGetValue(name, out var build) ? build : null;
