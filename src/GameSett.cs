@@ -82,7 +82,7 @@ public class GameSett : MonoBehaviour
         if (!string.IsNullOrEmpty(printerAdr))
         {
             _printerNameList = new Dictionary<string, string>();
-            _printerNameList.Add(printerName, printerAdr);
+            _printerNameList.Add(printerAdr, printerName);
 
             List<TMP_Dropdown.OptionData> newOptions = new List<TMP_Dropdown.OptionData>();
             newOptions.Add(new TMP_Dropdown.OptionData() { text = printerName });

@@ -26,6 +26,8 @@ namespace Player
             { "sceneLogData", LogScreen },
             { "sceneReport", ReportScreen },
             { "sceneResult", ResultScreen },
+            { "sceneSettings", Settings },
+            { "scenePassword", Password },
         };
 
         public static Action Find(string name) => Table.TryGetValue(name, out var build) ? build : null;
