@@ -174,6 +174,7 @@ public class gameSelection : MonoBehaviour
                             item.gameObject.SetActive(game.ActiveInGame);
                         }
                     }
+                    RefreshFavList();
                 }
                 else
                 {
@@ -260,6 +261,14 @@ public class gameSelection : MonoBehaviour
     }
 
     #region Keyboard Function
+
+    void Update()
+    {
+        if (Input.anyKeyDown)
+        {
+            KeyboardFunction();
+        }
+    }
 
     void KeyboardFunction()
     {

@@ -17,6 +17,7 @@ namespace Player
         {
             { "sceneLogin", Login },
             { "sceneUpdater", Updater },
+            { "sceneGameSelection", Lobby },
             { "sceneGame100D", Game100D },
             { "sceneGame1D", Game1D },
             { "sceneGame2D", Game2D },
