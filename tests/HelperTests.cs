@@ -117,6 +117,8 @@ namespace Tests
             Assert.Equal("Cleared.", s.Text("_PopupMessageBox/txtMessage"));
             s.Run("key F6", "wait 0.2");
             Assert.Contains("**Duplicate**", s.Printed);
+            s.Run("key F4", "wait 0.1");
+            Assert.Equal("sceneGameHistory", Runtime.ActiveScene);
         }
     }
 }
