@@ -20,7 +20,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -35,7 +34,6 @@ namespace UnityEngine
         public static Color red => new Color(1, 0, 0);
         public static Color black => new Color(0, 0, 0);
         public static Color white => new Color(1, 1, 1);
-        public static Color yellow => new Color(1, 0.92156863f, 0.015686275f);
         public bool Equals(Color o) => r == o.r && g == o.g && b == o.b && a == o.a;
         public override bool Equals(object o) => o is Color c && Equals(c);
         public override int GetHashCode() => (r, g, b, a).GetHashCode();
@@ -75,7 +73,6 @@ namespace UnityEngine
     {
         private static readonly System.Random random = new System.Random();
         public static int Range(int min, int max) => min >= max ? min : random.Next(min, max);
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
         public static float value => (float)random.NextDouble();
     }
 
@@ -90,7 +87,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(message?.ToString(), LogType.Log);
-        public static void LogWarning(object message) => Write(message?.ToString(), LogType.Warning);
         public static void LogError(object message) => Write(message?.ToString(), LogType.Error);
         public static void LogException(Exception exception) => Write(exception?.ToString(), LogType.Exception);
 

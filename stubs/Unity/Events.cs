@@ -10,8 +10,6 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal UnityEventBase CloneFor(Dictionary<Object, Object> map) => (UnityEventBase)MemberwiseClone();
-
-        public abstract void RemoveAllListeners();
     }
 
     public class UnityEvent : UnityEventBase
@@ -19,8 +17,6 @@ namespace UnityEngine.Events
         private List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners = new List<UnityAction>(listeners) { call };
-
-        public override void RemoveAllListeners() => listeners = new List<UnityAction>();
 
         public void Invoke()
         {
@@ -33,8 +29,6 @@ namespace UnityEngine.Events
         private List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => listeners = new List<UnityAction<T0>>(listeners) { call };
-
-        public override void RemoveAllListeners() => listeners = new List<UnityAction<T0>>();
 
         public void Invoke(T0 arg0)
         {

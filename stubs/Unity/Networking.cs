@@ -18,9 +18,8 @@ namespace UnityEngine.Networking
 
         [ThreadStatic] private static CertificateHandler pendingHandler;
 
-        private readonly string method;
+        private readonly string method, uri;
 
-        public string url { get; }
         public int timeout { get; set; }
         public CertificateHandler certificateHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
@@ -28,12 +27,11 @@ namespace UnityEngine.Networking
         public string error { get; private set; }
         public Result result { get; private set; } = Result.InProgress;
         public bool isNetworkError => result == Result.ConnectionError;
-        public long responseCode { get; private set; }
         private string contentType;
 
         private UnityWebRequest(string url, string method)
         {
-            this.url = url;
+            this.uri = url;
             this.method = method;
         }
 
@@ -52,7 +50,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var request = new HttpRequestMessage(new HttpMethod(method), url);
+            var request = new HttpRequestMessage(new HttpMethod(method), uri);
             if (uploadHandler != null)
             {
                 request.Content = new ByteArrayContent(uploadHandler.data);
@@ -64,7 +62,6 @@ namespace UnityEngine.Networking
                 using (var cts = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(timeout > 0 ? timeout : 100)))
                 using (var response = client.Send(request, cts.Token))
                 {
-                    responseCode = (long)response.StatusCode;
                     byte[] body = response.Content.ReadAsByteArrayAsync().Result;
                     if (downloadHandler != null) downloadHandler.data = body;
                     if ((int)response.StatusCode >= 400)
@@ -92,7 +89,7 @@ namespace UnityEngine.Networking
             {
                 pendingHandler = null;
             }
-            return new UnityWebRequestAsyncOperation { isDone = true };
+            return new UnityWebRequestAsyncOperation();
         }
 
         private static bool ValidateCertificate(object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate,

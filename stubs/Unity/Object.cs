@@ -68,14 +68,6 @@ namespace UnityEngine
             Runtime.Clone(comp.gameObject, map);
             return map[comp] as T;
         }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T clone = Instantiate(original);
-            GameObject go = clone is Component c ? c.gameObject : clone as GameObject;
-            go.transform.SetParent(parent, false);
-            return clone;
-        }
     }
 
     public sealed class GameObject : Object
@@ -174,7 +166,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject_.GetComponentsInChildren<T>(includeInactive);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Transform parent_;
         internal readonly List<Transform> children = new List<Transform>();
@@ -182,7 +174,6 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 position { get => localPosition; set => localPosition = value; }
         public Vector3 eulerAngles { get; set; }
-        public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 
         public Transform parent
         {
@@ -190,13 +181,7 @@ namespace UnityEngine
             set => SetParent(value, true);
         }
 
-        public Transform root => parent_ == null ? this : parent_.root;
-
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
-
-        public void SetParent(Transform newParent) => SetParent(newParent, true);
+        internal Transform root => parent_ == null ? this : parent_.root;
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
@@ -228,13 +213,9 @@ namespace UnityEngine
             parent_.children.Insert(Math.Max(0, Math.Min(index, parent_.children.Count)), this);
         }
 
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
         public void Rotate(float x, float y, float z) { }
 
         public void Rotate(Vector3 axis, float angle) { }
-
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     public class RectTransform : Transform
@@ -256,7 +237,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => enabled_ && gameObject.activeInHierarchy;
+        internal bool isActiveAndEnabled => enabled_ && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -273,17 +254,11 @@ namespace UnityEngine
             return Runtime.StartCoroutine(this, routine);
         }
 
-        public void StopAllCoroutines() => Runtime.StopCoroutines(this);
-
         public void Invoke(string methodName, float time) => Runtime.AddInvoke(this, methodName, time, -1);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Runtime.AddInvoke(this, methodName, time, repeatRate);
 
         public void CancelInvoke(string methodName) => Runtime.CancelInvoke(this, methodName);
-
-        public void CancelInvoke() => Runtime.CancelInvoke(this, null);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -291,7 +266,6 @@ namespace UnityEngine
     {
         public Type m_Type0, m_Type1;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
