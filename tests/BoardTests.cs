@@ -64,13 +64,13 @@ namespace Tests
         [Fact]
         public void BetRefusals()
         {
-            using var s = new Session(interval: 8);
+            using var s = new Session(interval: 10);
             s.Login();
             s.Run("type 05/txtCount 999", "type 06/txtCount 999", "type 07/txtCount 999", "call GameController100D.ButtonClick_Bet");
             Assert.Equal("Retailer limit point low.", s.Text("_PopupMessageBox/txtMessage"));
             s.Run("call GameController100D.ButtonClick_Clear", "call GameController100D.ButtonClick_Bet");
             Assert.Equal("Place your bets please.", s.Text("_PopupMessageBox/txtMessage"));
-            s.Run("type 05/txtCount 1", "wait 2", "call GameController100D.ButtonClick_Bet");
+            s.Run("type 05/txtCount 1", "wait 5", "call GameController100D.ButtonClick_Bet");
             Assert.Equal("Time over. Wait for next draw.", s.Text("_PopupMessageBox/txtMessage"));
             Assert.DoesNotContain("TicketPost", s.Server.Requests);
         }

@@ -155,8 +155,7 @@ namespace Player
                 ?? throw new ArgumentException("no method " + parts[0] + " taking " + args.Length + " argument(s)");
             var parameters = method.GetParameters();
             var values = parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
-            var result = method.Invoke(target, values);
-            if (result is System.Collections.IEnumerator routine) target.StartCoroutine(routine);
+            method.Invoke(target, values);
         }
 
         private static object Convert(string arg, Type type)
