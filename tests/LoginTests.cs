@@ -22,6 +22,7 @@ namespace Tests
             using var s = new Session(version: 35);
             s.Run("wait 0.2");
             Assert.Equal("New version available.", s.Text("ErrorMsgBox/txtCaption"));
+            Assert.Equal("Update", s.Text("btnOk/Text"));
             s.Run("click btnOk", "wait 0.1");
             Assert.Equal("sceneUpdater", Runtime.ActiveScene);
             Assert.EndsWith("belvedex.apk", Application.OpenedURLs.Last());
