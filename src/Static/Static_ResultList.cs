@@ -10,7 +10,8 @@ namespace Static
     /// </summary>
     public static class Static_ResultList
     {
-        // Card codes are rank then suit (S, H, D, C); the sprite arrays follow this order.
+        // The code does not hold the card, lucky-card and jackpot lists: they are the plainest
+        // decks, a card code being rank then suit (S, H, D, C), and the sprite arrays follow them.
         private static readonly string[] Suits = { "S", "H", "D", "C" };
 
         private static List<string> Cards(params string[] ranks) => ranks.SelectMany(r => Suits.Select(s => r + s)).ToList();
