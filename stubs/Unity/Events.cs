@@ -9,7 +9,7 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        internal UnityEventBase CloneFor(Dictionary<Object, Object> map) => (UnityEventBase)MemberwiseClone();
+        internal UnityEventBase Copy() => (UnityEventBase)MemberwiseClone();
     }
 
     public class UnityEvent : UnityEventBase

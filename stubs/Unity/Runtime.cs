@@ -16,6 +16,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<InvokeTimer> invokes = new List<InvokeTimer>();
         private static readonly List<Object> destroyQueue = new List<Object>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
         private static string pendingScene;
 
         /// <summary>The builder of a scene's objects, or null when the player has no such scene.</summary>
@@ -178,18 +179,26 @@ namespace UnityEngine
         /// <summary>Calls a message method by name on the most derived type that declares it, as Unity does.</summary>
         public static object Send(MonoBehaviour target, string method, params object[] args)
         {
-            for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            var m = FindMessage(target.GetType(), method, args.Length);
+            if (m == null) return null;
+            object result;
+            try { result = m.Invoke(target, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+            if (result is IEnumerator routine && target.gameObject.activeInHierarchy) StartCoroutine(target, routine);
+            return result;
+        }
+
+        /// <summary>The message method a type answers to, looked up once per type, name and argument count.</summary>
+        private static MethodInfo FindMessage(Type type, string method, int argCount)
+        {
+            var key = (type, method, argCount);
+            if (messages.TryGetValue(key, out var found)) return found;
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
             {
-                var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-                if (m == null) continue;
-                object result;
-                try { result = m.Invoke(target, args); }
-                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
-                if (result is IEnumerator routine && target.gameObject.activeInHierarchy) StartCoroutine(target, routine);
-                return result;
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == argCount);
             }
-            return null;
+            return messages[key] = found;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -313,7 +322,7 @@ namespace UnityEngine
                         foreach (var item in list) copy.Add(item is Object io && map.TryGetValue(io, out var m) ? m : item);
                         v = copy;
                     }
-                    else if (v is UnityEventBase ev) v = ev.CloneFor(map);
+                    else if (v is UnityEventBase ev) v = ev.Copy();
                     f.SetValue(to, v);
                 }
             }
