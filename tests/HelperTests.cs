@@ -14,18 +14,22 @@ namespace Tests
             Object.FindObjectsOfType<MultiPlayCards>().Where(c => c.Quantity > 0).Select(c => c.name + "=" + c.Quantity).OrderBy(x => x).ToArray();
 
         [Fact]
-        public void DoubleIsStoredAndRepeatBringsBackTheQuantitiesEntered()
+        public void DoubleIsStoredOnEveryTickedSeriesAndRepeatBringsBackTheQuantitiesEntered()
         {
             using var s = new Session();
+            ZPlayerPrefs.SetString("PrinterAddress", "00:11:22:33:44:01");
             s.Login();
-            s.Run("type 05/txtCount 3", "type 17/txtCount 2", "call GameController100D.ButtonClick_Double");
+            s.Run("type 05/txtCount 3", "click C4/Toggle", "click C7/Toggle", "type 17/txtCount 2", "call GameController100D.ButtonClick_Double");
             Assert.Equal("Multiplied.", s.Text("_PopupMessageBox/txtMessage"));
             Assert.Equal(new[] { "05=6", "17=4" }, Filled(s));
-            Assert.Equal("20", s.Text("_TotalPlacedText"));
+            Assert.Equal("30", s.Text("_TotalPlacedQnty"));
+            Assert.Equal("60", s.Text("_TotalPlacedText"));
 
-            s.Run("call GameController100D.ButtonClick_Bet", "wait 0.1");
-            Assert.Equal("4980", s.Text("txtRetailerBalance"));
-            s.Run("call GameController100D.ButtonClick_Repeat");
+            s.Run("call GameController100D.ButtonClick_Bet", "wait 0.2");
+            Assert.Equal("4940", s.Text("txtRetailerBalance"));
+            Assert.Contains("7005-6", s.Printed);
+            Assert.Contains("4017* 4", s.Printed);
+            s.Run("call GameController100D.ButtonClick_Clear", "call GameController100D.ButtonClick_Repeat");
             Assert.Equal("Repeated.", s.Text("_PopupMessageBox/txtMessage"));
             Assert.Equal(new[] { "05=6", "17=4" }, Filled(s));
             Assert.Equal("20", s.Text("_TotalPlacedText"));
@@ -50,11 +54,12 @@ namespace Tests
         {
             using var s = new Session();
             s.Login();
-            s.Run("type txtRandom 7", "click btnRandom");
+            s.Run("click C4/Toggle", "type txtRandom 7", "click btnRandom");
             Assert.Equal(7, Filled(s).Length);
-            Assert.Equal("7", s.Text("_TotalPlacedQnty"));
-            s.Run("call GameController100D.ButtonClick_Clear", "call GameController100D.ButtonClick_EvenOdd_Left o_0");
+            Assert.Equal("14", s.Text("_TotalPlacedQnty"));
+            s.Run("call GameController100D.ButtonClick_Clear", "click C4/Toggle", "call GameController100D.ButtonClick_EvenOdd_Left o_0");
             Assert.Equal(Enumerable.Range(0, 50).Select(i => (2 * i + 1).ToString("D2") + "=1").ToArray(), Filled(s));
+            Assert.Equal("100", s.Text("_TotalPlacedQnty"));
             s.Run("call GameController100D.ButtonClick_EvenOdd_Left l_0", "call GameController100D.ButtonClick_EvenOdd_Right o_0");
             Assert.Equal(Enumerable.Range(0, 50).Select(i => i.ToString("D2") + "=1").ToArray(), Filled(s));
         }

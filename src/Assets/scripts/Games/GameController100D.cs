@@ -600,6 +600,11 @@ namespace Assets.scripts.Games
 
             //Recalculate the totals
             StoreBoardData();
+            //Copy the multi selected value to another board
+            if (Static_RuntimeVariable.G100D.SelectedSeriesCnR.Count > 1)
+            {
+                copyBoardToAnotherBoard();
+            }
             UpdateTotalText();
         }
 
@@ -654,6 +659,11 @@ namespace Assets.scripts.Games
 
             //Recalculate the totals
             StoreBoardData();
+            //Copy the multi selected value to another board
+            if (Static_RuntimeVariable.G100D.SelectedSeriesCnR.Count > 1)
+            {
+                copyBoardToAnotherBoard();
+            }
             UpdateTotalText();
         }
 
@@ -706,6 +716,11 @@ namespace Assets.scripts.Games
 
             //Recalculate the totals
             StoreBoardData();
+            //Copy the multi selected value to another board
+            if (Static_RuntimeVariable.G100D.SelectedSeriesCnR.Count > 1)
+            {
+                copyBoardToAnotherBoard();
+            }
             UpdateTotalText();
         }
 
@@ -889,6 +904,11 @@ namespace Assets.scripts.Games
 
             //Recalculate the totals
             StoreBoardData();
+            //Copy the multi selected value to another board
+            if (Static_RuntimeVariable.G100D.SelectedSeriesCnR.Count > 1)
+            {
+                copyBoardToAnotherBoard();
+            }
             UpdateTotalText();
         }
 
@@ -908,7 +928,7 @@ namespace Assets.scripts.Games
                         {
                             _PlaceItemList.Where(x => x.Item == item.Item && x.ChanceType == item.ChanceID)
                                         .FirstOrDefault()
-                                        .SetQuantity(Convert.ToInt32(item.Qnty));
+                                        ?.SetQuantity(Convert.ToInt32(item.Qnty));
                         });
 
             //Show The Popup Message.
