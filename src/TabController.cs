@@ -20,6 +20,11 @@ public class TabController : MonoBehaviour
 
     public int TabPageCount => TabPages.Count;
 
+    private void Start()
+    {
+        ButtonMouseClick(0);
+    }
+
     public void ButtonMouseClick(int index)
     {
         selectedIndex = index;

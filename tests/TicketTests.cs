@@ -14,8 +14,8 @@ namespace Tests
             using var s = new Session();
             s.Login();
             s.Run("type 05/txtCount 3", "call GameController100D.ButtonClick_Bet", "wait 0.1", "type 17/txtCount 2", "call GameController100D.ButtonClick_Bet", "wait 0.1");
-            s.Run("call GameController100D.ToolsBtnClick_Ticket", "wait 0.1", "click TabButton0", "wait 0.1");
-            Assert.Equal("sceneTicketDetailsNew", Runtime.ActiveScene);
+            s.Run("key F4", "wait 0.3");
+            Assert.Equal("sceneGameHistory", Runtime.ActiveScene);
             Assert.Equal("100002", s.Text("TicketRow0/TicketID"));
             Assert.Equal("4", s.Text("TicketRow0/SalePoint"));
             Assert.Equal("100001", s.Text("TicketRow1/TicketID"));
@@ -36,7 +36,7 @@ namespace Tests
             s.Run("type txtRandom 100", "click btnRandom", "call GameController100D.ButtonClick_Bet", "wait 0.1");
             s.Run("type txtRandom 100", "click btnRandom", "call GameController100D.ButtonClick_Bet", "wait 75");
             s.Run("type 05/txtCount 1", "call GameController100D.ButtonClick_Bet", "wait 0.1");
-            s.Run("call GameController100D.ToolsBtnClick_Ticket", "wait 0.1", "click TabButton0", "wait 0.1");
+            s.Run("call GameController100D.ToolsBtnClick_Ticket", "wait 0.3");
             Assert.Equal("100003", s.Text("TicketRow0/TicketID"));
 
             s.Run("click TicketRow2/ClaimButton", "wait 0.1");
