@@ -28,7 +28,7 @@ namespace Player
             {
                 case "show": output = Show(); break;
                 case "type": Type(rest); break;
-                case "click": Click(Find(rest.Trim())); break;
+                case "click": Click(Shown(rest.Trim())); break;
                 case "call": Call(rest); break;
                 case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), rest.Trim(), true)); break;
                 case "wait":
@@ -108,6 +108,13 @@ namespace Player
             return list.FirstOrDefault(g => g.activeInHierarchy) ?? list.FirstOrDefault() ?? throw new ArgumentException("no object named " + name);
         }
 
+        /// <summary>An object found by Find that is shown, as only those can be clicked or typed into.</summary>
+        private static GameObject Shown(string name)
+        {
+            var go = Find(name);
+            return go.activeInHierarchy ? go : throw new ArgumentException(name + " is not shown");
+        }
+
         private static GameObject Ancestor(GameObject go, int depth)
         {
             var t = go.transform;
@@ -118,7 +125,7 @@ namespace Player
         private static void Type(string rest)
         {
             var parts = rest.Split(' ', 2);
-            var go = Find(parts[0]);
+            var go = Shown(parts[0]);
             string text = parts.Length > 1 ? parts[1] : "";
             EventSystem.current.SetSelectedGameObject(go);
             if (go.GetComponent<InputField>() is InputField input)
@@ -127,7 +134,11 @@ namespace Player
                 input.onEndEdit.Invoke(text);
             }
             else if (go.GetComponent<TMP_InputField>() is TMP_InputField tmp) tmp.text = text;
-            else if (go.GetComponent<TMP_Dropdown>() is TMP_Dropdown dropdown) dropdown.value = dropdown.options.FindIndex(o => o.text == text);
+            else if (go.GetComponent<TMP_Dropdown>() is TMP_Dropdown dropdown)
+            {
+                int index = dropdown.options.FindIndex(o => o.text == text);
+                dropdown.value = index >= 0 ? index : throw new ArgumentException(parts[0] + " has no option " + text);
+            }
             else throw new ArgumentException(parts[0] + " takes no text");
         }
 
