@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 public class FlashMsgBox : MonoBehaviour, IPointerClickHandler {	
 	
     float ShowTime = 1f;
-	void Start () 
+	void OnEnable () 
     {
         StartCoroutine(ShowMsg());	
 	}

@@ -42,8 +42,9 @@ public class GameKeyboardController : MonoBehaviour
 
         if (Input.anyKeyDown)
         {
-            // Every key press reaches the shortcut check, arrows included; the check returns early
-            // unless a shortcut key went down.
+            // Every key press reaches the digit entry and the shortcut check, arrows included; each
+            // returns early unless one of its keys went down.
+            ItemKeyInput();
             ShortcutKeyControl();
         }
     }
@@ -211,8 +212,7 @@ public class GameKeyboardController : MonoBehaviour
         #endregion
 
 
-        // Any frame without a digit or delete key ends the typing run, so the next digit starts a
-        // new number.
+        // Any other key ends the typing run, so the next digit starts a new number.
         if (!nonMovementUsed)
         {
             if (_KeyInputContinue)
@@ -255,7 +255,8 @@ public class GameKeyboardController : MonoBehaviour
         }
         else
         {
-            PlayCards cardsControl = currObject.gameObject.GetComponent<PlayCards>();
+            // The boards of this controller are MultiPlayCards; the entry is stored as a typed one is.
+            MultiPlayCards cardsControl = currObject.gameObject.GetComponent<MultiPlayCards>();
             if (cardsControl == null)
             {
                 return;
@@ -264,17 +265,20 @@ public class GameKeyboardController : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.Backspace) || Input.GetKeyDown(KeyCode.Delete))
             {
                 cardsControl.SetQuantity(0);
+                controller.StoreBoardData();
                 controller.UpdateTotalText();
             }
             else if (_KeyInputContinue && cardsControl.Quantity > 0)
             {
                 var value = Convert.ToInt32(cardsControl.Quantity + inputQnty.ToString());
                 cardsControl.SetQuantityExclMin(value);
+                controller.StoreBoardData();
                 controller.UpdateTotalText();
             }
             else
             {
                 cardsControl.SetQuantityExclMin(inputQnty);
+                controller.StoreBoardData();
                 controller.UpdateTotalText();
             }
         }
@@ -391,6 +395,7 @@ public class GameKeyboardController : MonoBehaviour
             }
 
             // Other game types keep their board and only return focus to 0,0.
+            SetItemFocusByPosition(_CurrentKeyboardPosition, false);
             _CurrentKeyboardPosition = new Tuple<int, int>(0, 0);
             SetItemFocusByPosition(_CurrentKeyboardPosition, true);
         }

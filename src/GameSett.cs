@@ -177,9 +177,12 @@ public class GameSett : MonoBehaviour
 
     IEnumerator SaveSettingsToDB(Common_Request Common_Request, bool IsPrintTicket, bool IsPrintCancel, bool IsPrintClaim, bool AutoClaim, bool AutoBet, bool AutoBetLocal)
     {
+        // The new flag is only sent here; the shared request takes it once the server accepts it.
+        bool savedShowAllDraw = Common_Request.ShowAllDraw;
         Common_Request.ShowAllDraw = AutoBet;
 
         var uploadString = JsonConvert.SerializeObject(Common_Request);
+        Common_Request.ShowAllDraw = savedShowAllDraw;
 
         UTF8Encoding encoding = new UTF8Encoding();
         byte[] uploadData = encoding.GetBytes(uploadString);
@@ -230,13 +233,17 @@ public class GameSett : MonoBehaviour
 
     IEnumerator ChangePasswordApi(Common_Request Common_Request, string OldPassword, string NewPassword)
     {
-        var uploadString = JsonConvert.SerializeObject(Common_Request);
+        // The passwords travel in the body beside the common request, never in the URL.
+        var body = Newtonsoft.Json.Linq.JObject.FromObject(Common_Request);
+        body["OldPass"] = OldPassword;
+        body["NewPass"] = NewPassword;
+        var uploadString = body.ToString(Formatting.None);
 
         UTF8Encoding encoding = new UTF8Encoding();
         byte[] uploadData = encoding.GetBytes(uploadString);
 
-        string url = string.Format(Static.Static_ServiceVariable.ServiceURL_RetailerPasswordChange, Uri.EscapeDataString(OldPassword ?? string.Empty), Uri.EscapeDataString(NewPassword ?? string.Empty));
-        using (var www = UnityWebRequest.Get(url))
+        string url = Static.Static_ServiceVariable.ServiceURL_RetailerPasswordChange;
+        using (var www = UnityWebRequest.Post(url, string.Empty))
         {
             www.certificateHandler = new AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
             www.timeout = Static.Static_ServiceVariable.ServiceRequestTimeout;

@@ -43,7 +43,9 @@ public class HorseFinishCapture : MonoBehaviour
     {
         if (!boxCollider2D) boxCollider2D = GetComponent<BoxCollider2D>();
         IsFinished = false;
-        previewWindow.sprite = null;
+        // The last capture's sprite is released with the image it showed.
+        if (previewImage.sprite != null) Destroy(previewImage.sprite);
+        previewImage.sprite = null;
         previewWindow.gameObject.SetActive(false);
         if (boxCollider2D != null)
         {
@@ -78,7 +80,7 @@ public class HorseFinishCapture : MonoBehaviour
         screenCapture.Apply();
 
         // A new Sprite is built on each capture over the one shared texture, so a later capture
-        // overwrites the pixels of the earlier one.
+        // overwrites the pixels of the earlier one; ResetPreview destroys the earlier sprite.
         Sprite sp = Sprite.Create(screenCapture, new Rect(0, 0, screenCapture.width, screenCapture.height), new Vector2(0.5f, 0.5f), 100);
 
         previewWindow.gameObject.SetActive(true);

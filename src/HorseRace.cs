@@ -257,7 +257,7 @@ public class HorseRace : MonoBehaviour
             this.timer += Time.deltaTime;
             for (int k = 0; k < this.HorseList.Count; k++)
             {
-                this.stopPosition[k] = new Vector2(Mathf.Lerp(this.HorseList[k].transform.localPosition.y, this.stopPositionTemp[k].x, this.timer / this.EndSpinTime), this.HorseList[k].transform.localPosition.y);
+                this.stopPosition[k] = new Vector2(Mathf.Lerp(this.HorseList[k].transform.localPosition.x, this.stopPositionTemp[k].x, this.timer / this.EndSpinTime), this.HorseList[k].transform.localPosition.y);
                 this.HorseList[k].transform.localPosition = Vector2.Lerp(this.HorseList[k].transform.localPosition, this.stopPosition[k], this.horseAnimationCurves[k].Evaluate(this.timer / Totaltime));
             }
             yield return 0;
@@ -273,11 +273,15 @@ public class HorseRace : MonoBehaviour
         {
             x.Idle();
         });
-        // Result is treated as a 1-based horse number that indexes HorseHeadImg.
-        this.WinHorseImg.sprite = this.HorseHeadImg[Convert.ToInt16(this.Result) - 1];
-        this.WinHorseName.text = Static_Function.GetHorseNameByResult(this.Result);
-        this.WinHorseCode.text = this.Result;
-        this.WinnerPanel.SetActive(true);
+        // Result is treated as a 1-based horse number that indexes HorseHeadImg; with no result
+        // there is no winner to show, and the window is still hidden.
+        if (!string.IsNullOrEmpty(this.Result))
+        {
+            this.WinHorseImg.sprite = this.HorseHeadImg[Convert.ToInt16(this.Result) - 1];
+            this.WinHorseName.text = Static_Function.GetHorseNameByResult(this.Result);
+            this.WinHorseCode.text = this.Result;
+            this.WinnerPanel.SetActive(true);
+        }
         StartCoroutine(this.HideWindow());
     }
 

@@ -94,7 +94,7 @@ public class PanZoom : MonoBehaviour {
     private Vector3 ClampCamera(Vector3 targetPosition)
     {
         float camHeight = this.camera.orthographicSize;
-        float camWidth = this.camera.orthographicSize * (16f / 9f);
+        float camWidth = this.camera.orthographicSize * this.camera.aspect;
 
         float minX = this.mapMinX + camWidth;
         float maxX = this.mapMaxX - camWidth;

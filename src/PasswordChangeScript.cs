@@ -65,11 +65,14 @@ public class PasswordChangeScript : MonoBehaviour
 
     IEnumerator ChangePasswordApi(Common_Request Common_Request, string OldPassword, string NewPassword)
     {
-        var bytes = new System.Text.UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Common_Request));
-        var url = string.Format(Static.Static_ServiceVariable.ServiceURL_RetailerPasswordChange,
-            System.Uri.EscapeDataString(OldPassword), System.Uri.EscapeDataString(NewPassword));
+        // The passwords travel in the body beside the common request, never in the URL.
+        var body = Newtonsoft.Json.Linq.JObject.FromObject(Common_Request);
+        body["OldPass"] = OldPassword;
+        body["NewPass"] = NewPassword;
+        var bytes = new System.Text.UTF8Encoding().GetBytes(body.ToString(Formatting.None));
+        var url = Static.Static_ServiceVariable.ServiceURL_RetailerPasswordChange;
 
-        using (UnityWebRequest www = UnityWebRequest.Get(url))
+        using (UnityWebRequest www = UnityWebRequest.Post(url, string.Empty))
         {
             www.certificateHandler = new AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
             www.timeout = Static.Static_ServiceVariable.ServiceRequestTimeout;
@@ -90,6 +93,8 @@ public class PasswordChangeScript : MonoBehaviour
                 else
                 {
                     _PopupMessageBox.ShowPopup(response.Message, ErrorSeverity.Warning);
+                    // A refusal keeps the screen open, so the warning can be read and the change tried again.
+                    yield break;
                 }
                 if (Static.Static_RuntimeVariable.ChangePassFromLobby)
                     SceneManager.LoadScene(Static.Static_FixedVariable.SceneName_GameSelection);

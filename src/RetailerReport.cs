@@ -219,7 +219,9 @@ public class RetailerReport : MonoBehaviour
         double totalBonus = GridData.Sum(x => x.BONUS);
         double totalNTP = GridData.Sum(x => x.NTP);
 
-        // printController is only found in Start; if no PrintHandler exists, this call throws.
+        // printController is only found in Start; with no PrintHandler nothing is printed.
+        if (printController == null)
+            return;
         printController.PrintReport(Static_RuntimeVariable.Retailer_Data.Code
             ,Static_RuntimeVariable.Retailer_Data.UserName
             ,_fromDate

@@ -31,9 +31,10 @@ public class RoulettePreview : MonoBehaviour
 
     public void PreviewResult(string result, string multiply, DateTime drawTime)
     {
-        if (!ThisObject.activeInHierarchy)
+        // gameObject, not ThisObject: a preview that starts inactive has not run Start yet.
+        if (!gameObject.activeInHierarchy)
         {
-            ThisObject.SetActive(true);
+            gameObject.SetActive(true);
         }
 
         List<string> AR = new List<string>();
@@ -138,9 +139,9 @@ public class RoulettePreview : MonoBehaviour
 
     public void HidePreview()
     {
-        if (ThisObject.activeInHierarchy)
+        if (gameObject.activeInHierarchy)
         {
-            ThisObject.SetActive(false);
+            gameObject.SetActive(false);
         }
     }
 }

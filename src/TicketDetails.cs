@@ -128,7 +128,8 @@ public class TicketDetails : MonoBehaviour
             if (www.error == null)
             {
                 RetailerTicketList_Response result = JsonConvert.DeserializeObject<RetailerTicketList_Response>(www.downloadHandler.text);
-                if (result.Status && result.datalist.Count > 0)
+                // An empty list is bound too, so tickets no longer listed leave the grid.
+                if (result.Status)
                 {
                     _TicketGrid.BindDataToGrid(result.datalist.OrderByDescending(x => x.TicketID).ToList());
                 }
@@ -167,7 +168,7 @@ public class TicketDetails : MonoBehaviour
                 {
                     Static_RuntimeVariable.Retailer_Data.Balance = result.Balance;
                     _PopupMessageBox.ShowPopup(result.Message, ErrorSeverity.Success);
-                    printController.PrintClaim(result.DrawName, TicketID, result.GameID, Convert.ToDateTime(result.DrawTime), result.PlayAmt, result.ClaimAmt, Convert.ToDateTime(result.ClaimTime));
+                    if (printController != null) printController.PrintClaim(result.DrawName, TicketID, result.GameID, Convert.ToDateTime(result.DrawTime), result.PlayAmt, result.ClaimAmt, Convert.ToDateTime(result.ClaimTime));
                 }
                 else
                 {
@@ -201,10 +202,14 @@ public class TicketDetails : MonoBehaviour
             if (www.error == null)
             {
                 TicketClaim_Response result = JsonConvert.DeserializeObject<TicketClaim_Response>(www.downloadHandler.text);
-                if (result!=null)
+                if (result!=null && result.Status)
                 {
                     Static_RuntimeVariable.Retailer_Data.Balance = result.Balance;
                     _PopupMessageBox.ShowPopup(result.Message, ErrorSeverity.Success);
+                }
+                else if (result != null)
+                {
+                    _PopupMessageBox.ShowPopup(result.Message, ErrorSeverity.Warning);
                 }
             }
             else if (www.isNetworkError)
@@ -241,7 +246,7 @@ public class TicketDetails : MonoBehaviour
                 if (result.Status)
                 {
                     Static_RuntimeVariable.Retailer_Data.Balance = result.Balance;  
-                    printController.PrintCancel(result.DrawName, TicketID, result.GameID, Convert.ToDateTime(result.DrawTime), result.PlayAmt, Convert.ToDateTime(result.CancelTime));
+                    if (printController != null) printController.PrintCancel(result.DrawName, TicketID, result.GameID, Convert.ToDateTime(result.DrawTime), result.PlayAmt, Convert.ToDateTime(result.CancelTime));
                     _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_CancelSuccedded, ErrorSeverity.Success);
                 }
                 else
@@ -293,8 +298,11 @@ public class TicketDetails : MonoBehaviour
                         list1.ForEach(x => { x.Item = x.Item + "-" + Static_Function.GetHorseNameByResult(x.Item); });
                         DefaultPrinterFormat = false;
                     }
-                    printController.PrintTicket(tickInfo.GameName, tickInfo.GameID, tickInfo.DrawTime, tickInfo.TicketTime, tickInfo.SalePoint,
-                        list1.OrderBy(x => x.Item).ToList(), tickInfo.TicketID.ToString(), needPrint: true, DefaultPrinterFormat:DefaultPrinterFormat);
+                    if (printController != null)
+                    {
+                        printController.PrintTicket(tickInfo.GameName, tickInfo.GameID, tickInfo.DrawTime, tickInfo.TicketTime, tickInfo.SalePoint,
+                            list1.OrderBy(x => x.Item).ToList(), tickInfo.TicketID.ToString(), needPrint: true, DefaultPrinterFormat:DefaultPrinterFormat);
+                    }
                 }
 
             }

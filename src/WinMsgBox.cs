@@ -25,6 +25,8 @@ public class WinMsgBox : MonoBehaviour
 
         if(!string.IsNullOrEmpty(WinAmt))
             audioSource.PlayOneShot(audioSource.clip);
+        // An earlier message's timer is stopped, so the new one gets its full show time.
+        StopAllCoroutines();
         StartCoroutine(DisableAfterShow());
     }
 

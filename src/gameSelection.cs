@@ -187,7 +187,7 @@ public class gameSelection : MonoBehaviour
                 if (ReturnData.datalist.Count < 1)
                 {
                     BackToLoginScene();
-                    yield return null;
+                    yield break;
                 }
 
                 if (!ReturnData.datalist.Exists(x => x.GameID == (int)Static_RuntimeVariable.SelectedGameType && x.ActiveInGame))
@@ -212,6 +212,7 @@ public class gameSelection : MonoBehaviour
             else
             {
                 Debug.Log("Unable to load game. Reason" + www.error);
+                _ErrorDialog.ShowError(Static_FixedVariable.Error_Code_NetworkIssue, Static_Function.TruncateLongString(www.error, 100), ErrorSeverity.Danger, "Reload", ErrorCategory.Danger);
             }
         }
     }
@@ -251,6 +252,9 @@ public class gameSelection : MonoBehaviour
         {
             case ErrorCategory.RetailerAuth:
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_Login);
+                break;
+            case ErrorCategory.Danger:
+                SceneManager.LoadScene(SceneManager.GetActiveScene().name);
                 break;
 
             default:

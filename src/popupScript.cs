@@ -87,6 +87,8 @@ public class popupScript : MonoBehaviour, IPointerClickHandler
         }
 
         txtMessage.text = Message;
+        // An earlier popup's timer is stopped, so the new message gets its full show time.
+        StopAllCoroutines();
         StartCoroutine(DisableAfterShow());
     }
 

@@ -116,6 +116,11 @@ namespace Tests
             s.Login();
             s.Run("key RightArrow", "key DownArrow");
             Assert.Equal("11", EventSystem.current.currentSelectedGameObject.transform.parent.name);
+            s.Run("key Alpha4", "key Alpha2");
+            Assert.Equal(new[] { "11=42" }, Filled(s));
+            Assert.Equal("84", s.Text("_TotalPlacedText"));
+            s.Run("key Delete");
+            Assert.Empty(Filled(s));
             s.Run("type 05/txtCount 2", "key F12", "wait 0.1");
             Assert.Equal("Bet accepted.#100001", s.Text("_PopupMessageBox/txtMessage"));
             s.Run("type 05/txtCount 2", "key F11");

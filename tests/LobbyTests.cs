@@ -40,6 +40,17 @@ namespace Tests
             Assert.True(s.Active("Game34(Clone)"));
             s.Run("call gameSelection.BackToLoginScene", "wait 0.1");
             Assert.Equal("sceneLogin", Runtime.ActiveScene);
+
+            // With the server gone the lobby says so and offers a reload.
+            s.Login("R002", "pass2");
+            s.Run("call GameController100D.ToolsBtnClick_Settings", "wait 0.1");
+            s.Server.Stop();
+            s.Run("key Escape", "wait 0.2");
+            Assert.Equal("Network issue.", s.Text("_ErrorDialog/txtCaption"));
+            Assert.Equal("Reload", s.Text("_ErrorDialog/btnOk/Text"));
+            s.Run("click _ErrorDialog/btnOk", "wait 0.2");
+            Assert.Equal("sceneGameSelection", Runtime.ActiveScene);
+            Assert.True(s.Active("_ErrorDialog"));
         }
 
         [Fact]

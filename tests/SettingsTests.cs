@@ -46,6 +46,11 @@ namespace Tests
 
             s.Run("call GameSett.ButtonClick_BackToGame", "wait 0.3", "type 05/txtCount 1", "call GameController100D.ButtonClick_Bet", "wait 0.1");
             Assert.Contains("Ticket ID#100001", s.Printed);
+
+            // The saved printer is saved again without a search.
+            s.Run("call GameController100D.ToolsBtnClick_Settings", "wait 0.1", "call GameSett.SavePrinter");
+            Assert.Equal("Bluetooth connected", s.Text("_PopupMessageBox/txtMessage"));
+            Assert.Equal("00:11:22:33:44:02", ZPlayerPrefs.GetString("PrinterAddress"));
         }
 
         [Fact]
@@ -59,7 +64,10 @@ namespace Tests
             Assert.Equal("Password not matched.", s.Text("_PopupMessageBox/txtMessage"));
             s.Run("type txtNewPassword abcd", "type txtNewPasswordRe abcd", "call PasswordChangeScript.ChangePassword");
             Assert.Equal("Minimum 5 character required.", s.Text("_PopupMessageBox/txtMessage"));
-            s.Run("type txtNewPassword abcde", "type txtNewPasswordRe abcde", "call PasswordChangeScript.ChangePassword", "wait 0.2");
+            s.Run("type txtOldPassword pass9", "type txtNewPassword abcde", "type txtNewPasswordRe abcde", "call PasswordChangeScript.ChangePassword", "wait 0.2");
+            Assert.Equal("scenePassword", Runtime.ActiveScene);
+            Assert.Equal("Old password does not match.", s.Text("_PopupMessageBox/txtMessage"));
+            s.Run("type txtOldPassword pass1", "call PasswordChangeScript.ChangePassword", "wait 0.2");
             Assert.Equal("sceneGame100D", Runtime.ActiveScene);
 
             s.Run("call GameController100D.ToolsBtnClick_Settings", "wait 0.1");

@@ -55,10 +55,9 @@ namespace Static
         public static System.String ServiceURL_RetailerLogout => $"{ServiceBaseURL}api/Client/RetailerLogout";
 
         /// <summary>
-        /// The old and new passwords travel in the query string, so callers have to escape values
-        /// that contain URL-reserved characters.
+        /// The old and new passwords travel as OldPass and NewPass in the posted body, not in the URL.
         /// </summary>
-        public static System.String ServiceURL_RetailerPasswordChange => $"{ServiceBaseURL}api/Client/RetailerPasswordChange?OldPass={{0}}&NewPass={{1}}";
+        public static System.String ServiceURL_RetailerPasswordChange => $"{ServiceBaseURL}api/Client/RetailerPasswordChange";
 
         public static System.String ServiceURL_RetailerTicketList => $"{ServiceBaseURL}api/Client/RetailerTicketList?Date={{0}}&UnclaimOnly={{1}}";
 

@@ -169,8 +169,8 @@ namespace GameServer
                     retailer.ShowAllDraw = (bool?)body["ShowAllDraw"] ?? false;
                     return Ok(retailer, "Settings saved.");
                 case "RetailerPasswordChange":
-                    if (query.GetValueOrDefault("OldPass") != retailer.Password) return Refuse("Old password does not match.");
-                    retailer.Password = query.GetValueOrDefault("NewPass");
+                    if ((string)body["OldPass"] != retailer.Password) return Refuse("Old password does not match.");
+                    retailer.Password = (string)body["NewPass"];
                     return Ok(retailer, "Password changed.");
             }
             return null;

@@ -240,6 +240,7 @@ namespace UnityEngine
     {
         public static Camera main => Object.FindObjectOfType<Camera>();
         public float orthographicSize { get; set; }
+        public float aspect => (float)Screen.width / Screen.height;
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
     }
 

@@ -254,6 +254,8 @@ namespace UnityEngine
             return Runtime.StartCoroutine(this, routine);
         }
 
+        public void StopAllCoroutines() => Runtime.StopCoroutines(this);
+
         public void Invoke(string methodName, float time) => Runtime.AddInvoke(this, methodName, time, -1);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Runtime.AddInvoke(this, methodName, time, repeatRate);

@@ -32,11 +32,11 @@ namespace Assets.scripts.common
 
         /// <summary>
         /// An instance created while another is registered destroys its whole GameObject, not just
-        /// the component.
+        /// the component; one that Instance already registered before its Awake is kept.
         /// </summary>
         public virtual void Awake()
         {
-            if (instance == null)
+            if (instance == null || instance == this)
             {
                 instance = this as T;
                 DontDestroyOnLoad(gameObject);

@@ -152,9 +152,8 @@ namespace Assets.scripts.Common
                     maincontroller.StoreBoardData();
                     maincontroller.copyBoardToAnotherBoard(false);
                 }
-                else
+                else if (maincontroller != null)
                 {
-                    // This branch calls maincontroller without the null check used above.
                     maincontroller.StoreBoardData();
                 }
                 Quantity_Changed.Invoke();

@@ -725,8 +725,8 @@ namespace Assets.scripts.Games
             Static_RuntimeVariable.RepeatCardData.ForEach(item =>
             {
                 // Repeat finds each saved entry by Item and ChanceID and sets that card's quantity
-                // from the saved Point.
-                _CardList.Where(x => x.Item == item.Item && x.ChanceType == item.ChanceID).FirstOrDefault().SetQuantity(Convert.ToInt32(item.Point));
+                // from the saved Point; an entry with no card on this board is passed over.
+                _CardList.Where(x => x.Item == item.Item && x.ChanceType == item.ChanceID).FirstOrDefault()?.SetQuantity(Convert.ToInt32(item.Point));
             });
             _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_BoardRepeated, ErrorSeverity.Info); //Your previous entered values has been repeated.
             UpdateTotalText();
@@ -1272,7 +1272,7 @@ namespace Assets.scripts.Games
                     else
                     {
                         // display all the draw time by exact time( seconds are included)
-                        _OldResultList[i].ShowResult(iteam.Result, iteam.DrawTime.ToString("hh:mm:ss"), iteam.Multiply, rotaryResult);
+                        _OldResultList[i].ShowResult(iteam.Result, iteam.DrawTime.ToString("HH:mm:ss"), iteam.Multiply, rotaryResult);
                     }
                 }
                 else

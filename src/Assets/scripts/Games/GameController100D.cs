@@ -1448,7 +1448,7 @@ namespace Assets.scripts.Games
                     }
                     else
                     {
-                        _OldResultList[i].ShowResult(rList.Result, rList.DrawTime.ToString("hh:mm:ss"), rList.Multiply, rGridViewItems);
+                        _OldResultList[i].ShowResult(rList.Result, rList.DrawTime.ToString("HH:mm:ss"), rList.Multiply, rGridViewItems);
                     }
                 }
                 else
@@ -2202,9 +2202,12 @@ namespace Assets.scripts.Games
                     }
 
                     //Print ticket
-                    printController.PrintTicket(TicketData.datalist[0].GameName, TicketData.datalist[0].GameID,TicketData.datalist[0].DrawTime,
-                                TicketData.datalist[0].TicketTime, TicketData.datalist[0].SalePoint, Detail,
-                                TicketData.datalist[0].TicketID.ToString(), true, IsHorsePrint);
+                    if (printController != null)
+                    {
+                        printController.PrintTicket(TicketData.datalist[0].GameName, TicketData.datalist[0].GameID,TicketData.datalist[0].DrawTime,
+                                    TicketData.datalist[0].TicketTime, TicketData.datalist[0].SalePoint, Detail,
+                                    TicketData.datalist[0].TicketID.ToString(), true, IsHorsePrint);
+                    }
                 }
                 else
                 {

@@ -15,6 +15,10 @@ namespace Assets.scripts.Print
         #region  Private Variable
         private AndroidJavaObject _mAndroidJavaObject;
         /// <summary>
+        /// Set once _mAndroidJavaObject came from getInstance with the callbacks, not from the lazy getter.
+        /// </summary>
+        private bool _mCallbackRegistered;
+        /// <summary>
         /// Lazily creates the native object, so access after Destroy or SavePrinterAddress builds a
         /// fresh one.
         /// </summary>
@@ -40,11 +44,12 @@ namespace Assets.scripts.Print
         public void Init(Action<int> actionOnState, Action<int> actionOnError, Action<PrinterEvent> actionOnEvent)
         {
             AndroidJavaObject unityActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-            // The instance is only replaced when none exists, so callbacks can only be
-            // re-registered after Destroy clears it.
-            if (_mAndroidJavaObject == null)
+            // The instance is only replaced when it has no callbacks yet (none exists, or the lazy
+            // getter made a plain one), so callbacks can only be re-registered after Destroy clears it.
+            if (!_mCallbackRegistered)
             {
                 _mAndroidJavaObject = MAndroidJavaObject.CallStatic<AndroidJavaObject>("getInstance", unityActivity, (int)Static_PrinterVariable.CommunicationMode, new PrinterCallback(actionOnState, actionOnError, actionOnEvent));
+                _mCallbackRegistered = true;
             }
         }
         /// <summary>
@@ -94,6 +99,7 @@ namespace Assets.scripts.Print
 
             MAndroidJavaObject.Call("destroy");
             _mAndroidJavaObject = null;
+            _mCallbackRegistered = false;
         }
         /// <summary>
         /// This method is for test print. call this method to print to make sure the printer is working.
@@ -130,6 +136,7 @@ namespace Assets.scripts.Print
             // together with the instance.
             MAndroidJavaObject.Call("destroy");
             _mAndroidJavaObject = null;
+            _mCallbackRegistered = false;
             Static_PrinterVariable.HasError = false;
             Static_PrinterVariable.IsConnected = false;
         }

@@ -75,7 +75,7 @@ namespace Assets.scripts.Print
         public void PrintReport(string retailerCode, string retailerName, DateTime reportDateFrom, DateTime reportDateTo, decimal totalSalePoint,
             decimal totalClaimPoint, decimal totalCommiPoint, decimal totalBonusPoint, decimal totalNTP, DateTime reportTime, decimal OperatorBalance)
         {
-            androidPrintWrapper.PrintSaleReport(Static_BrandVariable.BrandName, Static_RuntimeVariable.Retailer_Data.Code,
+            androidPrintWrapper.PrintSaleReport(Static_BrandVariable.BrandName, retailerCode,
                 retailerName, reportDateFrom, reportDateTo, totalSalePoint, totalClaimPoint, totalCommiPoint, totalBonusPoint, totalNTP,
                 reportTime, Static_BrandVariable.PrintLogoLocation, OperatorBalance);
         }

@@ -77,12 +77,12 @@ namespace Assets.scripts.Timer
             txtCurrentTime.text = _CurrentTimeLocal.ToString("dd/MM/yy hh:mm:ss tt");
         }
         /// <summary>
-        /// The countdown runs until 20 seconds past the draw, so the post-draw result cues can
-        /// fire.
+        /// The countdown runs until 22 seconds past the draw, so the post-draw result cues can
+        /// fire, G100D's second one at 21 included.
         /// </summary>
         private void Update()
         {
-            if (_TimeLeft > -20f)
+            if (_TimeLeft > -22f)
             {
                 _TimeLeft -= 1f * Time.deltaTime;
                 // The countdown uses frame time, so the shown time can drift from the ticking
