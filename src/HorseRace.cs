@@ -121,9 +121,9 @@ public class HorseRace : MonoBehaviour
         for (int i = 0; i < this.HorseList.Count; i++)
         {
             // Keyed by HorseList index, keeping each horse's own lane y.
-            this.startPosition[i] = new Vector2((float)this.StartPosition, this.HorseList[i].transform.localPosition.y);
-            this.stopPosition[i] = new Vector2((float)this.FinishPosition, this.HorseList[i].transform.localPosition.y);
-            this.stopPositionTemp[i] = new Vector2((float)this.FinishPosition, this.HorseList[i].transform.localPosition.y);
+            this.startPosition[i] = new Vector2(this.StartPosition, this.HorseList[i].transform.localPosition.y);
+            this.stopPosition[i] = new Vector2(this.FinishPosition, this.HorseList[i].transform.localPosition.y);
+            this.stopPositionTemp[i] = new Vector2(this.FinishPosition, this.HorseList[i].transform.localPosition.y);
         }
     }
 
@@ -200,8 +200,8 @@ public class HorseRace : MonoBehaviour
         horseAnimationCurves = horseAnimationCurves.OrderBy(x => UnityEngine.Random.value).ToList();
         for (int i = 0; i < this.HorseList.Count; i++)
         {
-            this.stopPosition[i] = new Vector2((float)this.FinishPosition, this.HorseList[i].transform.localPosition.y);
-            this.stopPositionTemp[i] = new Vector2((float)this.FinishPosition, this.HorseList[i].transform.localPosition.y);
+            this.stopPosition[i] = new Vector2(this.FinishPosition, this.HorseList[i].transform.localPosition.y);
+            this.stopPositionTemp[i] = new Vector2(this.FinishPosition, this.HorseList[i].transform.localPosition.y);
         }
         this.timer = 0f;
         this._IsSpin = true;
@@ -241,13 +241,13 @@ public class HorseRace : MonoBehaviour
             {
                 if (this.HorseList[j].HorseID == this.Result)
                 {
-                    this.stopPositionTemp[j] = new Vector2((float)this.FinishPosition, this.HorseList[j].transform.localPosition.y);
+                    this.stopPositionTemp[j] = new Vector2(this.FinishPosition, this.HorseList[j].transform.localPosition.y);
                 }
                 else
                 {
                     // Random.Range with a larger min than max still returns a value between them,
                     // so losers land in -350 to -250, short of -625.
-                    this.stopPositionTemp[j] = new Vector2((float)UnityEngine.Random.Range(-250, -350), this.HorseList[j].transform.localPosition.y);
+                    this.stopPositionTemp[j] = new Vector2(UnityEngine.Random.Range(-250, -350), this.HorseList[j].transform.localPosition.y);
                 }
             }
         }

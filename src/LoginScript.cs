@@ -56,8 +56,8 @@ public class LoginScript : MonoBehaviour {
         {
             www.certificateHandler = new AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
-            www.uploadHandler = (UploadHandler)new UploadHandlerRaw(bytes);
-            www.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+            www.uploadHandler = new UploadHandlerRaw(bytes);
+            www.downloadHandler = new DownloadHandlerBuffer();
             www.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
 
             yield return www.SendWebRequest();
@@ -215,8 +215,8 @@ public class LoginScript : MonoBehaviour {
         {
             www.certificateHandler = new AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
-            www.uploadHandler = (UploadHandler)new UploadHandlerRaw(bytes);
-            www.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+            www.uploadHandler = new UploadHandlerRaw(bytes);
+            www.downloadHandler = new DownloadHandlerBuffer();
             www.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
 
             yield return www.SendWebRequest();
@@ -265,8 +265,8 @@ public class LoginScript : MonoBehaviour {
         {
             www.certificateHandler = new AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
-            www.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
-            www.uploadHandler = (UploadHandler)new UploadHandlerRaw(bytes);
+            www.downloadHandler = new DownloadHandlerBuffer();
+            www.uploadHandler = new UploadHandlerRaw(bytes);
             www.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
 
             yield return www.SendWebRequest();
@@ -324,7 +324,7 @@ public class LoginScript : MonoBehaviour {
     public void LoadNextScene()
     {
         Static_RuntimeVariable.SelectedGameType = GameType.G100D;
-        Static_RuntimeVariable.Common_Request.GameTypeID = 40;
+        Static_RuntimeVariable.Common_Request.GameTypeID = (int)GameType.G100D;
         SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_100D);
         ErrorMsgBox.CloseError();
     }
@@ -372,8 +372,8 @@ public class LoginScript : MonoBehaviour {
         {
             www.certificateHandler = new AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
-            www.uploadHandler = (UploadHandler)new UploadHandlerRaw(bytes);
-            www.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+            www.uploadHandler = new UploadHandlerRaw(bytes);
+            www.downloadHandler = new DownloadHandlerBuffer();
             www.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
 
             yield return www.SendWebRequest();
