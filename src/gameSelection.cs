@@ -52,8 +52,8 @@ public class gameSelection : MonoBehaviour
     {
         if (Static_RuntimeVariable.Retailer_Data == null)
         {
-            _ErrorDialog.ShowError(Static_FixedVariable.Error_Code_NetworkIssue, Static_FixedVariable.Error_Code_NetworkIssue, ErrorSeverity.Warning, Message_True: "Reload", 
-                Errorcategory: ErrorCategory.Ethernet
+            _ErrorDialog.ShowError(Static_FixedVariable.Error_Code_NetworkIssue, Static_FixedVariable.Error_Code_NetworkIssue, ErrorSeverity.Warning, buttonText: "Reload", 
+                errorCategory: ErrorCategory.Ethernet
                 );
         }
     }
@@ -64,24 +64,24 @@ public class gameSelection : MonoBehaviour
         Static_RuntimeVariable.RepeatCardData.Clear();
         switch (button.GameID)
         {
-            case 1:
+            case (int)GameType.Spin_to_Win:
                 Static_RuntimeVariable.SelectedGameType = GameType.Spin_to_Win;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 1;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)GameType.Spin_to_Win;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_9);
                 break;
-            case 2:
+            case (int)GameType.Andar_Bahar:
                 Static_RuntimeVariable.SelectedGameType = GameType.Andar_Bahar;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 2;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)GameType.Andar_Bahar;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_DC);
                 break;
-            case 34:
+            case (int)GameType.G220:
                 Static_RuntimeVariable.SelectedGameType = GameType.G220;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 34;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)GameType.G220;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_220);
                 break;
-            case 40:
+            case (int)GameType.G100D:
                 Static_RuntimeVariable.SelectedGameType = GameType.G100D;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 40;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)GameType.G100D;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_100D);
                 break;
 
@@ -139,8 +139,8 @@ public class gameSelection : MonoBehaviour
                 var fabBtn = GameBtnList.Where(x => x.GameID == item && x.gameObject.activeInHierarchy).FirstOrDefault();
                 if (fabBtn != null)
                 {
-                    var s1 = Instantiate(fabBtn.gameObject);
-                    s1.transform.SetParent(btnFabGrid.transform, false);
+                    var favCopy = Instantiate(fabBtn.gameObject);
+                    favCopy.transform.SetParent(btnFabGrid.transform, false);
                 }
             }
         }
@@ -150,9 +150,9 @@ public class gameSelection : MonoBehaviour
     {
         var encoding = new UTF8Encoding();
         byte[] byteEncodeServiceRequest = encoding.GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
-        var sss = Static_ServiceVariable.ServiceURL_RetailerGameList;
+        var serviceURL = Static_ServiceVariable.ServiceURL_RetailerGameList;
 
-        using (var www = UnityEngine.Networking.UnityWebRequest.Get(sss))
+        using (var www = UnityEngine.Networking.UnityWebRequest.Get(serviceURL))
         {
             www.certificateHandler = new AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
@@ -193,8 +193,8 @@ public class gameSelection : MonoBehaviour
                 if (!ReturnData.datalist.Exists(x => x.GameID == (int)Static_RuntimeVariable.SelectedGameType && x.ActiveInGame))
                 {
                     //Active Game not found
-                    var firstGameN = ReturnData.datalist.Where(x => x.ActiveInGame).FirstOrDefault();
-                    if (firstGameN == null)
+                    var firstGame = ReturnData.datalist.Where(x => x.ActiveInGame).FirstOrDefault();
+                    if (firstGame == null)
                     {
                         //No game for user
                         BackToLoginScene();
@@ -203,9 +203,9 @@ public class gameSelection : MonoBehaviour
                     else
                     {
                         //First Game for user
-                        Static_RuntimeVariable.Common_Request.GameTypeID = firstGameN.GameID;
-                        Static_RuntimeVariable.SelectedGameType = Static_FixedVariable.GameTypeByGameTypeID(firstGameN.GameID);
-                        SceneManager.LoadScene(Static_FixedVariable.SceneNameByGameTypeID(firstGameN.GameID));
+                        Static_RuntimeVariable.Common_Request.GameTypeID = firstGame.GameID;
+                        Static_RuntimeVariable.SelectedGameType = Static_FixedVariable.GameTypeByGameTypeID(firstGame.GameID);
+                        SceneManager.LoadScene(Static_FixedVariable.SceneNameByGameTypeID(firstGame.GameID));
                     }
                 }
             }
@@ -221,9 +221,9 @@ public class gameSelection : MonoBehaviour
     {
         var encoding = new UTF8Encoding();
         byte[] byteEncodeServiceRequest = encoding.GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
-        var sss = Static_ServiceVariable.ServiceURL_RetailerLogout;
+        var serviceURL = Static_ServiceVariable.ServiceURL_RetailerLogout;
 
-        using (var www = UnityEngine.Networking.UnityWebRequest.Get(sss))
+        using (var www = UnityEngine.Networking.UnityWebRequest.Get(serviceURL))
         {
             www.certificateHandler = new AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
@@ -313,11 +313,11 @@ public class gameSelection : MonoBehaviour
         var lstActive = GameBtnList.Where(x => x.gameObject.activeInHierarchy).ToList();
         if (lstActive.Count < 1) { return; }
 
-        var sdd = lstActive.Where(x => x.IsFocused).FirstOrDefault();
-        if (sdd != null)
+        var focusedGame = lstActive.Where(x => x.IsFocused).FirstOrDefault();
+        if (focusedGame != null)
         {
-            Static_RuntimeVariable.LobbyPageSelectedGameIndex = lstActive.IndexOf(sdd);
-            sdd.SetFocus(false);
+            Static_RuntimeVariable.LobbyPageSelectedGameIndex = lstActive.IndexOf(focusedGame);
+            focusedGame.SetFocus(false);
         }
 
         if (Left)
