@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.Networking;
 
@@ -36,8 +35,7 @@ public class AuthTokenHit : Assets.scripts.common.GenericSingletonClass<AuthToke
     {
         if (!string.IsNullOrEmpty(Static.Static_RuntimeVariable.Common_Request.AuthToken))
         {
-            var display_userid = Static.Static_RuntimeVariable.Common_Request.RetailerID;
-            var uploadHandler = new System.Text.UTF8Encoding().GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(Static.Static_RuntimeVariable.Common_Request));
+            var bytes = new System.Text.UTF8Encoding().GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(Static.Static_RuntimeVariable.Common_Request));
             var serviceURL = Static.Static_ServiceVariable.ServiceURL_AuthTokenHit;
 
             using (UnityWebRequest www = UnityWebRequest.Get(serviceURL))
@@ -45,31 +43,29 @@ public class AuthTokenHit : Assets.scripts.common.GenericSingletonClass<AuthToke
                 www.certificateHandler = new Assets.scripts.Utility.AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
                 www.timeout = Static.Static_ServiceVariable.ServiceRequestTimeout;
                 www.downloadHandler = new DownloadHandlerBuffer();
-                www.uploadHandler = new UploadHandlerRaw(uploadHandler);
+                www.uploadHandler = new UploadHandlerRaw(bytes);
                 www.SetRequestHeader(Static.Static_ServiceVariable.ServiceRequestContentHeader, Static.Static_ServiceVariable.ServiceRequestContentType);
                 
                 yield return www.SendWebRequest();
 
                 if (www.error == null)
                 {
-                    var resultHandler = Newtonsoft.Json.JsonConvert.DeserializeObject<Models.ResponseBase>(www.downloadHandler.text);
+                    var response = Newtonsoft.Json.JsonConvert.DeserializeObject<Models.ResponseBase>(www.downloadHandler.text);
                     Debug.Log("Auth token hit : "+System.DateTime.Now.ToString());
 
-                    if (resultHandler != null)
+                    if (response != null)
                     {
-                        if (!resultHandler.Common_Active)
+                        if (!response.Common_Active)
                             UnityEngine.SceneManagement.SceneManager.LoadScene(Static.Static_FixedVariable.SceneName_Login);
 
-                        if (resultHandler.Common_Balance != Static.Static_RuntimeVariable.Retailer_Data.Balance)
+                        if (response.Common_Balance != Static.Static_RuntimeVariable.Retailer_Data.Balance)
                         {
-                            var GameController = FindObjectOfType<Assets.scripts.Games.GameController>();
-                            if (GameController != null && !Static.Static_RuntimeVariable.LockUserInput)
+                            var gameController = FindObjectOfType<Assets.scripts.Games.GameController>();
+                            if (gameController != null && !Static.Static_RuntimeVariable.LockUserInput)
                             {
-                                Static.Static_RuntimeVariable.Retailer_Data.Balance = resultHandler.Common_Balance;
-                                var cardSum = GameController._CardList.Sum(x => x.Quantity);
-
-                                GameController._HealthBar.RefreshBalance(0);
-                                GameController._PopupMessageBox.ShowPopup(Static.Static_FixedVariable.Message_BalanceUpdated, Assets.scripts.Utility.ErrorSeverity.Success);
+                                Static.Static_RuntimeVariable.Retailer_Data.Balance = response.Common_Balance;
+                                gameController._HealthBar.RefreshBalance(0);
+                                gameController._PopupMessageBox.ShowPopup(Static.Static_FixedVariable.Message_BalanceUpdated, Assets.scripts.Utility.ErrorSeverity.Success);
                             }
                         }
                     }

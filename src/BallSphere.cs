@@ -170,9 +170,9 @@ public class BallSphere : MonoBehaviour
 
     private Sprite FindSprite(string Result)
     {
-        var gameController = FindObjectOfType<OldResultCard>();
+        var oldResultCard = FindObjectOfType<OldResultCard>();
 
-        if (gameController == null || gameController.resultImages == null)
+        if (oldResultCard == null || oldResultCard.resultImages == null)
             return null;
 
         int idx = 0;
@@ -207,6 +207,6 @@ public class BallSphere : MonoBehaviour
             default:
                 break;
         }
-        return gameController.resultImages[idx];
+        return oldResultCard.resultImages[idx];
     }
 }

@@ -40,11 +40,11 @@ public class ErrorMessageBox : MonoBehaviour
         this.gameObject.SetActive(false);
     }
 
-    public void ShowError(string errorCaption, string errorDetails, ErrorSeverity severity, string Message_True, 
-        ErrorCategory Errorcategory = ErrorCategory.Server, bool allowShow = false)
+    public void ShowError(string errorCaption, string errorDetails, ErrorSeverity severity, string buttonText, 
+        ErrorCategory errorCategory = ErrorCategory.Server, bool allowShow = false)
     {
         this.gameObject.SetActive(true);
-        SelectedErrorCategory = Errorcategory;
+        SelectedErrorCategory = errorCategory;
         btnCancel.gameObject.SetActive(allowShow);
 
         switch (severity)
@@ -135,7 +135,7 @@ public class ErrorMessageBox : MonoBehaviour
 
         this.txtCaption.text = errorCaption;
         this.txtMessage.text = errorDetails;
-        this.txtButtonText.text = Message_True;
+        this.txtButtonText.text = buttonText;
     }
 
     public void ButtonDialog_Click()

@@ -175,11 +175,11 @@ public class GameSett : MonoBehaviour
         if (printController != null) printController.TestPrint();
     }
 
-    IEnumerator SaveSettingsToDB(Common_Request Common_Request, bool IsPrintTicket, bool IsPrintCancel, bool IsPrintClaim, bool AutoClaim, bool AutoBet, bool AutoBetLocal)
+    IEnumerator SaveSettingsToDB(Common_Request Common_Request, bool IsPrintTicket, bool IsPrintCancel, bool IsPrintClaim, bool AutoClaim, bool ShowAllDraw, bool AutoBet)
     {
         // The new flag is only sent here; the shared request takes it once the server accepts it.
         bool savedShowAllDraw = Common_Request.ShowAllDraw;
-        Common_Request.ShowAllDraw = AutoBet;
+        Common_Request.ShowAllDraw = ShowAllDraw;
 
         var uploadString = JsonConvert.SerializeObject(Common_Request);
         Common_Request.ShowAllDraw = savedShowAllDraw;
@@ -187,7 +187,7 @@ public class GameSett : MonoBehaviour
         UTF8Encoding encoding = new UTF8Encoding();
         byte[] uploadData = encoding.GetBytes(uploadString);
 
-        string url = string.Format(Static.Static_ServiceVariable.ServiceURL_RetailerSettUpdate, IsPrintTicket, IsPrintCancel, IsPrintClaim, AutoClaim, AutoBetLocal);
+        string url = string.Format(Static.Static_ServiceVariable.ServiceURL_RetailerSettUpdate, IsPrintTicket, IsPrintCancel, IsPrintClaim, AutoClaim, AutoBet);
         using (var www = UnityWebRequest.Get(url))
         {
             www.certificateHandler = new AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
@@ -211,7 +211,7 @@ public class GameSett : MonoBehaviour
 
                     Static.Static_RuntimeVariable.Retailer_Data.ShowAllDraw = checkAutoBet.IsOn;
                     Static.Static_RuntimeVariable.Common_Request.ShowAllDraw = checkAutoBet.IsOn;
-                    Static.Static_RuntimeVariable.Retailer_Data.AutoBet = AutoBetLocal;
+                    Static.Static_RuntimeVariable.Retailer_Data.AutoBet = AutoBet;
 
                     _PopupMessageBox.ShowPopup(obj.Message, ErrorSeverity.Success);
                 }
