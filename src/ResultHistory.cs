@@ -75,7 +75,7 @@ public class ResultHistory : MonoBehaviour
     {
         // This is a GET request, but the common request JSON is still sent as a raw body with the
         // content header set below.
-        var jsonDataStudentBytes = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
+        var bytes = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
 
         var URL = string.Format(Static_ServiceVariable.ServiceURL_ResultList, date.ToString("yyyy-MM-dd"));
         using (var uwr = UnityWebRequest.Get(URL))
@@ -83,7 +83,7 @@ public class ResultHistory : MonoBehaviour
             uwr.certificateHandler = new AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
             uwr.timeout = Static_ServiceVariable.ServiceRequestTimeout;
             uwr.downloadHandler = new DownloadHandlerBuffer();
-            uwr.uploadHandler = new UploadHandlerRaw(jsonDataStudentBytes);
+            uwr.uploadHandler = new UploadHandlerRaw(bytes);
             uwr.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
             yield return uwr.SendWebRequest();
 

@@ -121,16 +121,16 @@ public class RetailerReport : MonoBehaviour
 
             // The first-of-month values have no time of day, and only the date part is sent.
             case ReportDate.LastMonth:
-                var previousMonthFisrtDay = new DateTime(todayDate.Year, todayDate.Month, 1);
+                var currentMonthFirstDay = new DateTime(todayDate.Year, todayDate.Month, 1);
 
-                var prevoiusMonthDate = previousMonthFisrtDay.AddMonths(-1);
+                var previousMonthDate = currentMonthFirstDay.AddMonths(-1);
 
-                var prevoiusMonthFisrtDay = new DateTime(prevoiusMonthDate.Year, prevoiusMonthDate.Month, 1);
+                var previousMonthFirstDay = new DateTime(previousMonthDate.Year, previousMonthDate.Month, 1);
 
-                var prevoiusMonthlastDay = prevoiusMonthFisrtDay.AddMonths(1).AddDays(-1);
+                var previousMonthLastDay = previousMonthFirstDay.AddMonths(1).AddDays(-1);
 
-                _fromDate = prevoiusMonthDate;
-                _toDate = prevoiusMonthlastDay;
+                _fromDate = previousMonthDate;
+                _toDate = previousMonthLastDay;
 
                 break;
 
@@ -152,7 +152,7 @@ public class RetailerReport : MonoBehaviour
 
     private IEnumerator CollectReportData(DateTime fromDate, DateTime toDate)
     {
-        var jsonDataStudentBytes = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
+        var bytes = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
 
         var URL = string.Format(Static_ServiceVariable.ServiceURL_RetailerSaleReport, fromDate.ToString("yyyy-MM-dd"), toDate.ToString("yyyy-MM-dd"));
         using (var uwr = UnityWebRequest.Get(URL))
@@ -160,7 +160,7 @@ public class RetailerReport : MonoBehaviour
             uwr.certificateHandler = new AcceptAllCertificatesSignedWithASpecificKeyPublicKey();
             uwr.timeout = Static_ServiceVariable.ServiceRequestTimeout;
             uwr.downloadHandler = new DownloadHandlerBuffer();
-            uwr.uploadHandler = new UploadHandlerRaw(jsonDataStudentBytes);
+            uwr.uploadHandler = new UploadHandlerRaw(bytes);
             uwr.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
             yield return uwr.SendWebRequest();
 

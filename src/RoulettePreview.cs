@@ -14,7 +14,6 @@ public class RoulettePreview : MonoBehaviour
     Image image1, image2, image3, image4, image5, image6;
     [SerializeField]
     Text Text1, Text2, Text3, Text4, Text5, Text6, ResultText;
-    GameObject ThisObject;
     [SerializeField]
     public Sprite[] resultImages;
     public Text txtDrawTime;
@@ -22,37 +21,35 @@ public class RoulettePreview : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        ThisObject = gameObject;
-        if (!ThisObject.activeInHierarchy)
+        if (!gameObject.activeInHierarchy)
         {
-            ThisObject.SetActive(true);
+            gameObject.SetActive(true);
         }
     }
 
     public void PreviewResult(string result, string multiply, DateTime drawTime)
     {
-        // gameObject, not ThisObject: a preview that starts inactive has not run Start yet.
         if (!gameObject.activeInHierarchy)
         {
             gameObject.SetActive(true);
         }
 
-        List<string> AR = new List<string>();
+        List<string> wheelNumbers = new List<string>();
         bool IsMiniRoulette = false;
         switch (gameType)
         {
             case Static.GameType.Amerikan_Roulette:
-                AR = Static.Static_ResultList.ResultList_AR;
+                wheelNumbers = Static.Static_ResultList.ResultList_AR;
                 break;
             case Static.GameType.European_Roulette:
-                AR = Static.Static_ResultList.ResultList_ER;
+                wheelNumbers = Static.Static_ResultList.ResultList_ER;
                 break;
             case Static.GameType.Mini_Roulette:
                 IsMiniRoulette = true;
-                AR = Static.Static_ResultList.ResultList_MR;
+                wheelNumbers = Static.Static_ResultList.ResultList_MR;
                 break;
             case Static.GameType.RouletteSpin:
-                AR = Static.Static_ResultList.ResultList_ER;
+                wheelNumbers = Static.Static_ResultList.ResultList_ER;
                 break;
         }
 
@@ -61,11 +58,11 @@ public class RoulettePreview : MonoBehaviour
             || gameType == Static.GameType.RouletteSpin
             || gameType == Static.GameType.Mini_Roulette)
         {
-            string strNext1 = AR.SkipWhile(x => x != result).Skip(1).DefaultIfEmpty(AR[0]).FirstOrDefault();
-            string strNext2 = AR.SkipWhile(x => x != strNext1).Skip(1).DefaultIfEmpty(AR[0]).FirstOrDefault();
-            string strNext3 = AR.SkipWhile(x => x != strNext2).Skip(1).DefaultIfEmpty(AR[0]).FirstOrDefault();
-            string strPrev1 = AR.TakeWhile(x => x != result).DefaultIfEmpty(AR[AR.Count - 1]).LastOrDefault();
-            string strPrev2 = AR.TakeWhile(x => x != strPrev1).DefaultIfEmpty(AR[AR.Count - 1]).LastOrDefault();
+            string strNext1 = wheelNumbers.SkipWhile(x => x != result).Skip(1).DefaultIfEmpty(wheelNumbers[0]).FirstOrDefault();
+            string strNext2 = wheelNumbers.SkipWhile(x => x != strNext1).Skip(1).DefaultIfEmpty(wheelNumbers[0]).FirstOrDefault();
+            string strNext3 = wheelNumbers.SkipWhile(x => x != strNext2).Skip(1).DefaultIfEmpty(wheelNumbers[0]).FirstOrDefault();
+            string strPrev1 = wheelNumbers.TakeWhile(x => x != result).DefaultIfEmpty(wheelNumbers[wheelNumbers.Count - 1]).LastOrDefault();
+            string strPrev2 = wheelNumbers.TakeWhile(x => x != strPrev1).DefaultIfEmpty(wheelNumbers[wheelNumbers.Count - 1]).LastOrDefault();
 
             if (Text1 != null)
                 Text1.text = strPrev2;

@@ -69,7 +69,7 @@ public class TicketDetails : MonoBehaviour
     // Button Actions
     public void ButtonClick_BackToGame()
     {
-        SceneManager.LoadScene(Static_FixedVariable.SceneNameByGameTypeID((int)(Static_RuntimeVariable.SelectedGameType)));
+        SceneManager.LoadScene(Static_FixedVariable.SceneNameByGameTypeID((int)Static_RuntimeVariable.SelectedGameType));
     }
     public void ButtonClick_PrintTicket(int ticketID)
     {
@@ -187,7 +187,7 @@ public class TicketDetails : MonoBehaviour
     }
     IEnumerator ClaimTicketAll()
     {
-        string URL = string.Format(Static_ServiceVariable.ServiceURL_TicketClaimAll);
+        string URL = Static_ServiceVariable.ServiceURL_TicketClaimAll;
         byte[] myData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
 
         using (UnityWebRequest www = UnityWebRequest.Get(URL))
@@ -282,12 +282,12 @@ public class TicketDetails : MonoBehaviour
             {
                 RetailerTicketDetails_Response result = JsonConvert.DeserializeObject<RetailerTicketDetails_Response>(www.downloadHandler.text);
                 RetailerTicketList_Response.RetailerTicketList tickInfo;
-                List<TicketPost_Request.TicketDetails> list1;
+                List<TicketPost_Request.TicketDetails> details;
                 bool DefaultPrinterFormat = true;
                 if (result.Status)
                 {
                     tickInfo = _TicketGrid.Data.FirstOrDefault(x => x.TicketID == TicketID);
-                    list1 = result.datalist.Select(x => new TicketPost_Request.TicketDetails
+                    details = result.datalist.Select(x => new TicketPost_Request.TicketDetails
                     {
                         Item= x.Item,
                         Qnty = Convert.ToDecimal(x.Qnty),
@@ -295,13 +295,13 @@ public class TicketDetails : MonoBehaviour
                     }).ToList();
                     if (Static_RuntimeVariable.SelectedGameType == GameType.LCHorse)
                     {
-                        list1.ForEach(x => { x.Item = x.Item + "-" + Static_Function.GetHorseNameByResult(x.Item); });
+                        details.ForEach(x => { x.Item = x.Item + "-" + Static_Function.GetHorseNameByResult(x.Item); });
                         DefaultPrinterFormat = false;
                     }
                     if (printController != null)
                     {
                         printController.PrintTicket(tickInfo.GameName, tickInfo.GameID, tickInfo.DrawTime, tickInfo.TicketTime, tickInfo.SalePoint,
-                            list1.OrderBy(x => x.Item).ToList(), tickInfo.TicketID.ToString(), needPrint: true, DefaultPrinterFormat:DefaultPrinterFormat);
+                            details.OrderBy(x => x.Item).ToList(), tickInfo.TicketID.ToString(), needPrint: true, DefaultPrinterFormat:DefaultPrinterFormat);
                     }
                 }
 
