@@ -131,7 +131,7 @@ namespace Assets.scripts.Timer
                 }
                 #endregion 
 
-                #region LS
+                #region LastChance
                 // Each cue fires when the countdown passes through a one-second window, and its
                 // flag stops a repeat in later frames.
                 if (!_LastChanceTriggered && _TimeLeft > 15f && _TimeLeft < 16f)
@@ -200,15 +200,15 @@ namespace Assets.scripts.Timer
             {
                 // The shown value is one less than the floored time, e.g. 75.4 shows 74 as
                 // "01:14". At one second or less the label is blank.
-                var value = Math.Floor((double)_TimeLeft) - 1;
-                txtTimeLeft.text = value > 0 ? SecongToMinSec(value).ToString() : string.Empty;
+                var value = Math.Floor(_TimeLeft) - 1;
+                txtTimeLeft.text = value > 0 ? SecondToMinSec(value).ToString() : string.Empty;
                 _frameTimer = 0;
             }
         }
         /// <summary>
         /// Minutes are not capped at 59, so 3725 s shows "62:05".
         /// </summary>
-        private string SecongToMinSec(double seconds)
+        private string SecondToMinSec(double seconds)
         {
             if (ShowOnlySecond)
                 return seconds.ToString();
