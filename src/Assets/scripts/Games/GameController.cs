@@ -418,7 +418,7 @@ namespace Assets.scripts.Games
         {
             _SelectedChip = Static_RuntimeVariable.DefaultChip;
             ChipChange(_SelectedChip);
-            BoadClear();
+            BoardClear();
 
             if (advanceController != null)
             {
@@ -427,7 +427,7 @@ namespace Assets.scripts.Games
             _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_BoardCleared, ErrorSeverity.Info);
         }
 
-        private void BoadClear()
+        private void BoardClear()
         {
             if (Static_RuntimeVariable.LockUserInput)
             {
@@ -1490,14 +1490,14 @@ namespace Assets.scripts.Games
             {
                 if (_CardList.Where(x => x.Quantity > 0).Sum(s => s.Quantity) > 0)
                 {
-                    BoadClear();
+                    BoardClear();
                 }
             }
 
             if (_ResultWheel != null)
                 _ResultWheel.HideRouletteBall();
 
-            // Input is locked last, because ButtonClick_Bet and BoadClear both return early while
+            // Input is locked last, because ButtonClick_Bet and BoardClear both return early while
             // LockUserInput is set.
             Static_RuntimeVariable.LockUserInput = true;
         }
@@ -1834,7 +1834,7 @@ namespace Assets.scripts.Games
                 return;
             }
 
-            if ((decimal)_RequestValue > Static_RuntimeVariable.Retailer_Data.Balance)
+            if (_RequestValue > Static_RuntimeVariable.Retailer_Data.Balance)
             {
                 _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_LowBalance, ErrorSeverity.Warning);
                 return;

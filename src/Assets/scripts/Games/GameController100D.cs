@@ -447,7 +447,7 @@ namespace Assets.scripts.Games
         /// </summary>
         public void ButtonClick_Clear()
         {
-            BoadClear();
+            BoardClear();
 
             if(advanceController!=null)
             {
@@ -457,7 +457,7 @@ namespace Assets.scripts.Games
             _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_BoardCleared,ErrorSeverity.Info);
         }
 
-        private void BoadClear(bool ResetToDefaultBoard = true)
+        private void BoardClear(bool ResetToDefaultBoard = true)
         {
             if (Static_RuntimeVariable.LockUserInput)
             {
@@ -1097,7 +1097,7 @@ namespace Assets.scripts.Games
                         //Clear the cards
                         if (Static_RuntimeVariable.SelectedGameType == GameType.G100D)
                         {
-                            BoadClear();
+                            BoardClear();
                         }
 
                         RefreshOldResultList(FirstTimeRun);
@@ -1188,7 +1188,7 @@ namespace Assets.scripts.Games
                     if (response.Status)
                     {
                         //Clear the board on success
-                        BoadClear();
+                        BoardClear();
 
                         if (advanceController != null)
                         {
@@ -1661,7 +1661,7 @@ namespace Assets.scripts.Games
                 if (Static_RuntimeVariable.G100D.CardList.Where(x => x.Point > 0).Sum(s => s.FinalQnty) > 0 
                                             && Static_RuntimeVariable.SelectedGameType==GameType.G100D)
                 {
-                    BoadClear();
+                    BoardClear();
                 }
             }
 
