@@ -108,18 +108,17 @@ namespace Static
             get {
                 // An empty column or row selection is treated as 0 and written back, so reading
                 // this property changes SelectedSeriesC and SelectedSeriesR.
-                if (SelectedSeriesC.Count == 0) { var temp = new List<int>(); temp.Add(0); SelectedSeriesC = temp; }
-                if (SelectedSeriesR.Count == 0) { var temp = new List<int>(); temp.Add(0); SelectedSeriesR = temp; }
-                List<int> _temp = new List<int>();
+                if (SelectedSeriesC.Count == 0) { SelectedSeriesC = new List<int> { 0 }; }
+                if (SelectedSeriesR.Count == 0) { SelectedSeriesR = new List<int> { 0 }; }
+                List<int> seriesCnR = new List<int>();
                 // Yields every column and row pair: C {1,2} and R {3} give 13 and 23. Output order
                 // follows C first, then R.
-                foreach (int cn in SelectedSeriesC) { foreach (int rn in SelectedSeriesR) { _temp.Add(System.Convert.ToInt16(cn.ToString() + rn.ToString())); } }
-                return _temp;
+                foreach (int cn in SelectedSeriesC) { foreach (int rn in SelectedSeriesR) { seriesCnR.Add(System.Convert.ToInt16(cn.ToString() + rn.ToString())); } }
+                return seriesCnR;
             }
         }
         public System.Collections.Generic.List<System.Int32> LastSelectedSeriesCnR;
 
-        private System.Int32 _qntyMultiplier = 0;
         public System.Int32 QntyMultiplier
         {
             // Depends on the globally selected game, not on this instance: 2 for G100D and 10 for
