@@ -140,7 +140,7 @@ namespace Static
         /// </summary>
         public static System.Int32 MinTotalBet()
         {
-            return (Static_RuntimeVariable.SelectedGameType) switch
+            return Static_RuntimeVariable.SelectedGameType switch
             {
                 GameType.Card_Joker => 10,
                 GameType.Card_16 => 10,

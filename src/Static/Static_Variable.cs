@@ -43,16 +43,16 @@ namespace Static
         {
             switch (GameTypeID)
             {
-                case 1:
+                case (int)GameType.Spin_to_Win:
                     return SceneName_GM_9;
 
-                case 2:
+                case (int)GameType.Andar_Bahar:
                     return SceneName_GM_DC;
 
-                case 34:
+                case (int)GameType.G220:
                     return SceneName_GM_220;
 
-                case 40:
+                case (int)GameType.G100D:
                     return SceneName_GM_100D;
 
                 default:
@@ -63,16 +63,16 @@ namespace Static
         {
             switch (GameTypeID)
             {
-                case 1:
+                case (int)GameType.Spin_to_Win:
                     return GameType.Spin_to_Win;
 
-                case 2:
+                case (int)GameType.Andar_Bahar:
                     return GameType.Andar_Bahar;
 
-                case 34:
+                case (int)GameType.G220:
                     return GameType.G220;
 
-                case 40:
+                case (int)GameType.G100D:
                     return GameType.G100D;
 
                 default:
