@@ -27,7 +27,7 @@ public class LoginScript : MonoBehaviour {
     private void Start()
     {
         Static_RuntimeVariable.LockUserInput = true;
-        ZPlayerPrefs.Initialize(Static_SettingsVariable.ZPlayerPrefabPass, Static_SettingsVariable.ZPlayerPrefabSalt);
+        ZPlayerPrefs.Initialize(Static_SettingsVariable.ZPlayerPrefsPass, Static_SettingsVariable.ZPlayerPrefsSalt);
         if (ZPlayerPrefs.HasKey(Static_FixedVariable.Key_UserName))
         {
             TextEmail.text = ZPlayerPrefs.GetString(Static_FixedVariable.Key_UserName);

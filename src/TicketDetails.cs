@@ -247,7 +247,7 @@ public class TicketDetails : MonoBehaviour
                 {
                     Static_RuntimeVariable.Retailer_Data.Balance = result.Balance;  
                     if (printController != null) printController.PrintCancel(result.DrawName, TicketID, result.GameID, Convert.ToDateTime(result.DrawTime), result.PlayAmt, Convert.ToDateTime(result.CancelTime));
-                    _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_CancelSuccedded, ErrorSeverity.Success);
+                    _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_CancelSucceeded, ErrorSeverity.Success);
                 }
                 else
                 {

@@ -21,9 +21,9 @@ namespace Static
         
         /// <summary>
         /// Matching is exact string comparison, so padded forms such as "01" or " 1" fall through
-        /// to black or white. The mini overrides and ReverBlack default to off.
+        /// to black or white. The mini overrides and ReverseBlack default to off.
         /// </summary>
-        public static Color RouletteColorByResult(string result, bool IsMini = false, bool ReverBlack = false)
+        public static Color RouletteColorByResult(string result, bool IsMini = false, bool ReverseBlack = false)
         {
             string[] RedAreaItems = { "1", "3", "5", "7", "9", "12", "14", "16", "18", "19", "21", "23", "25", "27", "30", "32", "34", "36" };
 
@@ -40,9 +40,9 @@ namespace Static
             }
             else
             {
-                // ReverBlack only changes numbers that would otherwise be black. Green and red
+                // ReverseBlack only changes numbers that would otherwise be black. Green and red
                 // results keep their colour.
-                if (ReverBlack)
+                if (ReverseBlack)
                 {
                     resultColor = Color.white;
                 }
@@ -64,7 +64,7 @@ namespace Static
             }
             // This must stay after the check above, so that a mini 12 becomes white rather than
             // black when black is reversed.
-            if (IsMini && result == "12" && ReverBlack)
+            if (IsMini && result == "12" && ReverseBlack)
             {
                 resultColor = Color.white;
             }

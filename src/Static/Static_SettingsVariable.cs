@@ -6,7 +6,7 @@ namespace Static
         /// The limit depends on both the globally selected game and the chance type. Unknown games
         /// or chance types return 0, which leaves no allowed quantity.
         /// </summary>
-        public static System.Int32 MaxBetQuantiy(System.Int32 ChanceTypeID)
+        public static System.Int32 MaxBetQuantity(System.Int32 ChanceTypeID)
         {
             switch (Static_RuntimeVariable.SelectedGameType)
             {
@@ -80,7 +80,7 @@ namespace Static
         /// The minimum per bet for the selected game. For roulette-style games it is 2 or 5 for
         /// chance type 1 and 10 for every other type. Games not listed return 0.
         /// </summary>
-        public static System.Int32 MinBetQuantiy(System.Int32 ChanceTypeID)
+        public static System.Int32 MinBetQuantity(System.Int32 ChanceTypeID)
         {
             switch (Static_RuntimeVariable.SelectedGameType)
             {
@@ -149,9 +149,9 @@ namespace Static
             };
         }
 
-        public static System.String ZPlayerPrefabPass { get; set; } = "YOUR_PREFS_PASSWORD";
+        public static System.String ZPlayerPrefsPass { get; set; } = "YOUR_PREFS_PASSWORD";
 
-        public static System.String ZPlayerPrefabSalt { get; set; } = "YOUR_PREFS_SALT";
+        public static System.String ZPlayerPrefsSalt { get; set; } = "YOUR_PREFS_SALT";
 
         /// <summary>
         /// These are seconds, stored as float values.

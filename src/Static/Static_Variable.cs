@@ -99,7 +99,7 @@ namespace Static
 
         public static string Message_NewVersion { get; } = "New version available.";
         public static string Message_BetTimeOver { get; } = "Time over. Wait for next draw.";
-        public static string Message_TicketPostSucceded { get; } = "Bet accepted.#";
+        public static string Message_TicketPostSucceeded { get; } = "Bet accepted.#";
         public static string Message_TicketPostError { get; } = "Failed to post bet details.";
         public static string Message_PlaceYourBetPlz { get; } = "Place your bets please.";
         public static string Message_NoMoreBet { get; } = "Draw closed.";
@@ -110,10 +110,10 @@ namespace Static
         public static string Message_PleaseWait { get; } = "Please wait...";
         public static string Message_Saved { get; } = "Successfully saved.";
         public static string Message_LimitExceeded { get; } = "Max Limit exceeded.";
-        public static string Message_ClaimSuccedded { get; } = "Claim Succedded.";
+        public static string Message_ClaimSucceeded { get; } = "Claim Succedded.";
         public static string Message_ClaimNotFound { get; } = "No claim found.";
         public static string Message_TicketClaimError { get; } = "Claim not succedded.";
-        public static string Message_CancelSuccedded { get; } = "Successfuly cancelled.";
+        public static string Message_CancelSucceeded { get; } = "Successfuly cancelled.";
         public static string Message_CancelNotAllowed { get; } = "Draw over.";
         public static string Message_TicketCancelError { get; } = "Error on ticket cancellation.";
         public static string Message_TicketDetailsError { get; } = "Failed to collect ticket details.";
@@ -141,7 +141,7 @@ namespace Static
         public static string Message_BetInProgress { get; } = "Previous bet not completed yet.";
         public static string Message_BalanceUpdated { get; } = "Retailer balance changed.";
         public static string Message_SingleItemAllowed { get; } = "Only 1 item allowed for bet.";
-        public static string Message_Miniumum10Pnt { get; } = "Cannot bet below 10 points.";
+        public static string Message_Minimum10Pnt { get; } = "Cannot bet below 10 points.";
         #endregion
 
     }

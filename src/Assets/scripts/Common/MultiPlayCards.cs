@@ -71,12 +71,12 @@ namespace Assets.scripts.Common
         private void SetQuantityInternal(int _qty, bool skipMin)
         {
             Quantity = (_qty < 0) ? 0 : _qty;
-            if (Quantity > Static_SettingsVariable.MaxBetQuantiy(ChanceType))
+            if (Quantity > Static_SettingsVariable.MaxBetQuantity(ChanceType))
             {
-                Quantity = Static_SettingsVariable.MaxBetQuantiy(ChanceType);
+                Quantity = Static_SettingsVariable.MaxBetQuantity(ChanceType);
                 popupMsg.ShowPopup(Static_FixedVariable.Message_LimitExceeded, Utility.ErrorSeverity.Warning);
             }
-            if (!skipMin && Quantity > 0 && Quantity < Static_SettingsVariable.MinBetQuantiy(ChanceType))
+            if (!skipMin && Quantity > 0 && Quantity < Static_SettingsVariable.MinBetQuantity(ChanceType))
             {
                 Quantity = 0;
                 popupMsg.ShowPopup(Static_FixedVariable.Message_LimitLow, Utility.ErrorSeverity.Warning);

@@ -329,7 +329,7 @@ namespace Assets.scripts.Games
             }
             if (RequestValue < Static_SettingsVariable.MinTotalBet())
             {
-                _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_Miniumum10Pnt, ErrorSeverity.Warning);
+                _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_Minimum10Pnt, ErrorSeverity.Warning);
                 return;
             }
             // Advance play posts the same board once per selected draw, so the balance has to
@@ -361,7 +361,7 @@ namespace Assets.scripts.Games
             }
 
             // The upper limit is checked per card against the maximum for that card's chance type.
-            if (_CardList.Where(d => d.FinalQnty > 0).ToList().Exists(x => x.FinalQnty > Static_SettingsVariable.MaxBetQuantiy(x.ChanceType)))
+            if (_CardList.Where(d => d.FinalQnty > 0).ToList().Exists(x => x.FinalQnty > Static_SettingsVariable.MaxBetQuantity(x.ChanceType)))
             {
                 _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_LimitExceeded, ErrorSeverity.Warning);
                 return;
@@ -999,7 +999,7 @@ namespace Assets.scripts.Games
 
                             // Advance posts show how many tickets were created, and single posts
                             // show the ticket ID.
-                            _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_TicketPostSucceded + (advanceExist ? " Count#" + retdata.TicketIDList.Count.ToString() : retdata.TicketID.ToString()), ErrorSeverity.Info); //"Ticket Posted Successfully" + TicketID are inserted into message
+                            _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_TicketPostSucceeded + (advanceExist ? " Count#" + retdata.TicketIDList.Count.ToString() : retdata.TicketID.ToString()), ErrorSeverity.Info); //"Ticket Posted Successfully" + TicketID are inserted into message
 
                             var displayChanceData = true;
 
@@ -1828,7 +1828,7 @@ namespace Assets.scripts.Games
 
             // Manual spin checks the limits against the entered Quantity, while the timed bet
             // checks them against FinalQnty.
-            if (_CardList.Where(d => d.Quantity > 0).ToList().Exists(x => x.Quantity < Static_SettingsVariable.MinBetQuantiy(x.ChanceType)))
+            if (_CardList.Where(d => d.Quantity > 0).ToList().Exists(x => x.Quantity < Static_SettingsVariable.MinBetQuantity(x.ChanceType)))
             {
                 _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_LimitLow, ErrorSeverity.Warning);
                 return;
@@ -1840,7 +1840,7 @@ namespace Assets.scripts.Games
                 return;
             }
 
-            if (_CardList.Where(d => d.Quantity > 0).ToList().Exists(x => x.Quantity > Static_SettingsVariable.MaxBetQuantiy(x.ChanceType)))
+            if (_CardList.Where(d => d.Quantity > 0).ToList().Exists(x => x.Quantity > Static_SettingsVariable.MaxBetQuantity(x.ChanceType)))
             {
                 _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_LimitExceeded, ErrorSeverity.Warning);
                 return;

@@ -359,7 +359,7 @@ namespace Assets.scripts.Games
             //Check the minimum total is placed, otherwise show the warning.
             if (TotalAmount < Static_SettingsVariable.MinTotalBet())
             {
-                _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_Miniumum10Pnt,ErrorSeverity.Warning);
+                _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_Minimum10Pnt,ErrorSeverity.Warning);
                 return;
             }
 
@@ -377,7 +377,7 @@ namespace Assets.scripts.Games
                 return;
             }
             //Check max limit to place like - 007
-            if (Static_RuntimeVariable.G100D.CardList.Where(d => d.FinalQnty > 0).ToList().Exists(x => x.FinalQnty > Static_SettingsVariable.MaxBetQuantiy(x.ChanceID)))
+            if (Static_RuntimeVariable.G100D.CardList.Where(d => d.FinalQnty > 0).ToList().Exists(x => x.FinalQnty > Static_SettingsVariable.MaxBetQuantity(x.ChanceID)))
             {
                 _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_LimitExceeded,ErrorSeverity.Warning);
                 return;
@@ -1201,7 +1201,7 @@ namespace Assets.scripts.Games
                         //Show the message
                         _HealthBar.RefreshBalance(0);
 
-                        _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_TicketPostSucceded + (advanceExist ? " Count#" + response.TicketIDList.Count.ToString() : response.TicketID.ToString()),ErrorSeverity.Info);
+                        _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_TicketPostSucceeded + (advanceExist ? " Count#" + response.TicketIDList.Count.ToString() : response.TicketID.ToString()),ErrorSeverity.Info);
 
                         bool IsHorsePrint = true;
                         if (Static_RuntimeVariable.SelectedGameType == GameType.LCHorse)

@@ -16,7 +16,7 @@ namespace Assets.scripts.Utility
 
             // The key is compared as a hex string without regard to case, so upper- and lower-case
             // encodings of the same key both match.
-            if (pk.ToLower().Equals(Static.Static_ServiceVariable.CetfiticatePublicKey.ToLower()))
+            if (pk.ToLower().Equals(Static.Static_ServiceVariable.CertificatePublicKey.ToLower()))
                 return true;
 
             return false;
