@@ -1144,7 +1144,7 @@ namespace Assets.scripts.Games
                 // Slots beyond the number of returned draws are blanked.
                 if ((i + 1) <= OldResultListCount)
                 {
-                    GetRecentResult_Response.RecentResultList iteam = Static_RuntimeVariable.Draw_Data.OldResultList[i];
+                    GetRecentResult_Response.RecentResultList oldResult = Static_RuntimeVariable.Draw_Data.OldResultList[i];
 
                     List<string> rotaryResult = new List<string>();
 
@@ -1152,113 +1152,113 @@ namespace Assets.scripts.Games
                     // card.
                     if (Static_RuntimeVariable.SelectedGameType == GameType.G100D)
                     {
-                        rotaryResult.Add(iteam.R_00);
-                        rotaryResult.Add(iteam.R_01);
-                        rotaryResult.Add(iteam.R_02);
-                        rotaryResult.Add(iteam.R_03);
-                        rotaryResult.Add(iteam.R_04);
-                        rotaryResult.Add(iteam.R_05);
-                        rotaryResult.Add(iteam.R_06);
-                        rotaryResult.Add(iteam.R_07);
-                        rotaryResult.Add(iteam.R_08);
-                        rotaryResult.Add(iteam.R_09);
+                        rotaryResult.Add(oldResult.R_00);
+                        rotaryResult.Add(oldResult.R_01);
+                        rotaryResult.Add(oldResult.R_02);
+                        rotaryResult.Add(oldResult.R_03);
+                        rotaryResult.Add(oldResult.R_04);
+                        rotaryResult.Add(oldResult.R_05);
+                        rotaryResult.Add(oldResult.R_06);
+                        rotaryResult.Add(oldResult.R_07);
+                        rotaryResult.Add(oldResult.R_08);
+                        rotaryResult.Add(oldResult.R_09);
 
-                        rotaryResult.Add(iteam.R_10);
-                        rotaryResult.Add(iteam.R_11);
-                        rotaryResult.Add(iteam.R_12);
-                        rotaryResult.Add(iteam.R_13);
-                        rotaryResult.Add(iteam.R_14);
-                        rotaryResult.Add(iteam.R_15);
-                        rotaryResult.Add(iteam.R_16);
-                        rotaryResult.Add(iteam.R_17);
-                        rotaryResult.Add(iteam.R_18);
-                        rotaryResult.Add(iteam.R_19);
+                        rotaryResult.Add(oldResult.R_10);
+                        rotaryResult.Add(oldResult.R_11);
+                        rotaryResult.Add(oldResult.R_12);
+                        rotaryResult.Add(oldResult.R_13);
+                        rotaryResult.Add(oldResult.R_14);
+                        rotaryResult.Add(oldResult.R_15);
+                        rotaryResult.Add(oldResult.R_16);
+                        rotaryResult.Add(oldResult.R_17);
+                        rotaryResult.Add(oldResult.R_18);
+                        rotaryResult.Add(oldResult.R_19);
 
-                        rotaryResult.Add(iteam.R_20);
-                        rotaryResult.Add(iteam.R_21);
-                        rotaryResult.Add(iteam.R_22);
-                        rotaryResult.Add(iteam.R_23);
-                        rotaryResult.Add(iteam.R_24);
-                        rotaryResult.Add(iteam.R_25);
-                        rotaryResult.Add(iteam.R_26);
-                        rotaryResult.Add(iteam.R_27);
-                        rotaryResult.Add(iteam.R_28);
-                        rotaryResult.Add(iteam.R_29);
+                        rotaryResult.Add(oldResult.R_20);
+                        rotaryResult.Add(oldResult.R_21);
+                        rotaryResult.Add(oldResult.R_22);
+                        rotaryResult.Add(oldResult.R_23);
+                        rotaryResult.Add(oldResult.R_24);
+                        rotaryResult.Add(oldResult.R_25);
+                        rotaryResult.Add(oldResult.R_26);
+                        rotaryResult.Add(oldResult.R_27);
+                        rotaryResult.Add(oldResult.R_28);
+                        rotaryResult.Add(oldResult.R_29);
 
-                        rotaryResult.Add(iteam.R_30);
-                        rotaryResult.Add(iteam.R_31);
-                        rotaryResult.Add(iteam.R_32);
-                        rotaryResult.Add(iteam.R_33);
-                        rotaryResult.Add(iteam.R_34);
-                        rotaryResult.Add(iteam.R_35);
-                        rotaryResult.Add(iteam.R_36);
-                        rotaryResult.Add(iteam.R_37);
-                        rotaryResult.Add(iteam.R_38);
-                        rotaryResult.Add(iteam.R_39);
+                        rotaryResult.Add(oldResult.R_30);
+                        rotaryResult.Add(oldResult.R_31);
+                        rotaryResult.Add(oldResult.R_32);
+                        rotaryResult.Add(oldResult.R_33);
+                        rotaryResult.Add(oldResult.R_34);
+                        rotaryResult.Add(oldResult.R_35);
+                        rotaryResult.Add(oldResult.R_36);
+                        rotaryResult.Add(oldResult.R_37);
+                        rotaryResult.Add(oldResult.R_38);
+                        rotaryResult.Add(oldResult.R_39);
 
-                        rotaryResult.Add(iteam.R_40);
-                        rotaryResult.Add(iteam.R_41);
-                        rotaryResult.Add(iteam.R_42);
-                        rotaryResult.Add(iteam.R_43);
-                        rotaryResult.Add(iteam.R_44);
-                        rotaryResult.Add(iteam.R_45);
-                        rotaryResult.Add(iteam.R_46);
-                        rotaryResult.Add(iteam.R_47);
-                        rotaryResult.Add(iteam.R_48);
-                        rotaryResult.Add(iteam.R_49);
+                        rotaryResult.Add(oldResult.R_40);
+                        rotaryResult.Add(oldResult.R_41);
+                        rotaryResult.Add(oldResult.R_42);
+                        rotaryResult.Add(oldResult.R_43);
+                        rotaryResult.Add(oldResult.R_44);
+                        rotaryResult.Add(oldResult.R_45);
+                        rotaryResult.Add(oldResult.R_46);
+                        rotaryResult.Add(oldResult.R_47);
+                        rotaryResult.Add(oldResult.R_48);
+                        rotaryResult.Add(oldResult.R_49);
 
-                        rotaryResult.Add(iteam.R_50);
-                        rotaryResult.Add(iteam.R_51);
-                        rotaryResult.Add(iteam.R_52);
-                        rotaryResult.Add(iteam.R_53);
-                        rotaryResult.Add(iteam.R_54);
-                        rotaryResult.Add(iteam.R_55);
-                        rotaryResult.Add(iteam.R_56);
-                        rotaryResult.Add(iteam.R_57);
-                        rotaryResult.Add(iteam.R_58);
-                        rotaryResult.Add(iteam.R_59);
+                        rotaryResult.Add(oldResult.R_50);
+                        rotaryResult.Add(oldResult.R_51);
+                        rotaryResult.Add(oldResult.R_52);
+                        rotaryResult.Add(oldResult.R_53);
+                        rotaryResult.Add(oldResult.R_54);
+                        rotaryResult.Add(oldResult.R_55);
+                        rotaryResult.Add(oldResult.R_56);
+                        rotaryResult.Add(oldResult.R_57);
+                        rotaryResult.Add(oldResult.R_58);
+                        rotaryResult.Add(oldResult.R_59);
 
-                        rotaryResult.Add(iteam.R_60);
-                        rotaryResult.Add(iteam.R_61);
-                        rotaryResult.Add(iteam.R_62);
-                        rotaryResult.Add(iteam.R_63);
-                        rotaryResult.Add(iteam.R_64);
-                        rotaryResult.Add(iteam.R_65);
-                        rotaryResult.Add(iteam.R_66);
-                        rotaryResult.Add(iteam.R_67);
-                        rotaryResult.Add(iteam.R_68);
-                        rotaryResult.Add(iteam.R_69);
+                        rotaryResult.Add(oldResult.R_60);
+                        rotaryResult.Add(oldResult.R_61);
+                        rotaryResult.Add(oldResult.R_62);
+                        rotaryResult.Add(oldResult.R_63);
+                        rotaryResult.Add(oldResult.R_64);
+                        rotaryResult.Add(oldResult.R_65);
+                        rotaryResult.Add(oldResult.R_66);
+                        rotaryResult.Add(oldResult.R_67);
+                        rotaryResult.Add(oldResult.R_68);
+                        rotaryResult.Add(oldResult.R_69);
 
-                        rotaryResult.Add(iteam.R_70);
-                        rotaryResult.Add(iteam.R_71);
-                        rotaryResult.Add(iteam.R_72);
-                        rotaryResult.Add(iteam.R_73);
-                        rotaryResult.Add(iteam.R_74);
-                        rotaryResult.Add(iteam.R_75);
-                        rotaryResult.Add(iteam.R_76);
-                        rotaryResult.Add(iteam.R_77);
-                        rotaryResult.Add(iteam.R_78);
-                        rotaryResult.Add(iteam.R_79);
-                        rotaryResult.Add(iteam.R_80);
-                        rotaryResult.Add(iteam.R_81);
-                        rotaryResult.Add(iteam.R_82);
-                        rotaryResult.Add(iteam.R_83);
-                        rotaryResult.Add(iteam.R_84);
-                        rotaryResult.Add(iteam.R_85);
-                        rotaryResult.Add(iteam.R_86);
-                        rotaryResult.Add(iteam.R_87);
-                        rotaryResult.Add(iteam.R_88);
-                        rotaryResult.Add(iteam.R_89);
-                        rotaryResult.Add(iteam.R_90);
-                        rotaryResult.Add(iteam.R_91);
-                        rotaryResult.Add(iteam.R_92);
-                        rotaryResult.Add(iteam.R_93);
-                        rotaryResult.Add(iteam.R_94);
-                        rotaryResult.Add(iteam.R_95);
-                        rotaryResult.Add(iteam.R_96);
-                        rotaryResult.Add(iteam.R_97);
-                        rotaryResult.Add(iteam.R_98);
-                        rotaryResult.Add(iteam.R_99);
+                        rotaryResult.Add(oldResult.R_70);
+                        rotaryResult.Add(oldResult.R_71);
+                        rotaryResult.Add(oldResult.R_72);
+                        rotaryResult.Add(oldResult.R_73);
+                        rotaryResult.Add(oldResult.R_74);
+                        rotaryResult.Add(oldResult.R_75);
+                        rotaryResult.Add(oldResult.R_76);
+                        rotaryResult.Add(oldResult.R_77);
+                        rotaryResult.Add(oldResult.R_78);
+                        rotaryResult.Add(oldResult.R_79);
+                        rotaryResult.Add(oldResult.R_80);
+                        rotaryResult.Add(oldResult.R_81);
+                        rotaryResult.Add(oldResult.R_82);
+                        rotaryResult.Add(oldResult.R_83);
+                        rotaryResult.Add(oldResult.R_84);
+                        rotaryResult.Add(oldResult.R_85);
+                        rotaryResult.Add(oldResult.R_86);
+                        rotaryResult.Add(oldResult.R_87);
+                        rotaryResult.Add(oldResult.R_88);
+                        rotaryResult.Add(oldResult.R_89);
+                        rotaryResult.Add(oldResult.R_90);
+                        rotaryResult.Add(oldResult.R_91);
+                        rotaryResult.Add(oldResult.R_92);
+                        rotaryResult.Add(oldResult.R_93);
+                        rotaryResult.Add(oldResult.R_94);
+                        rotaryResult.Add(oldResult.R_95);
+                        rotaryResult.Add(oldResult.R_96);
+                        rotaryResult.Add(oldResult.R_97);
+                        rotaryResult.Add(oldResult.R_98);
+                        rotaryResult.Add(oldResult.R_99);
                     }
 
 
@@ -1267,12 +1267,12 @@ namespace Assets.scripts.Games
                     if (!Static_RuntimeVariable.Retailer_Data.ShowAllDraw)
                     {
                         // display the draw time without seconds
-                        _OldResultList[i].ShowResult(iteam.Result, iteam.DrawTime.ToString("hh:mm tt"), iteam.Multiply, rotaryResult);
+                        _OldResultList[i].ShowResult(oldResult.Result, oldResult.DrawTime.ToString("hh:mm tt"), oldResult.Multiply, rotaryResult);
                     }
                     else
                     {
                         // display all the draw time by exact time( seconds are included)
-                        _OldResultList[i].ShowResult(iteam.Result, iteam.DrawTime.ToString("HH:mm:ss"), iteam.Multiply, rotaryResult);
+                        _OldResultList[i].ShowResult(oldResult.Result, oldResult.DrawTime.ToString("HH:mm:ss"), oldResult.Multiply, rotaryResult);
                     }
                 }
                 else
