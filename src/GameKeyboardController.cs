@@ -117,7 +117,7 @@ public class GameKeyboardController : MonoBehaviour
         var item = _KeyboardItemList.Where(x => x.RowColName == selectItem).FirstOrDefault();
         if (item != null)
         {
-            item.gameObject.GetComponent<CardsKeyboardHandler>().SetFocus(value);
+            item.SetFocus(value);
         }
     }
 

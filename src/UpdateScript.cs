@@ -21,11 +21,11 @@ public class UpdateScript : MonoBehaviour
 
     private void RunUpdaterApp()
     {
-        string Path = System.IO.Path.Combine(System.Environment.CurrentDirectory, Static_BrandVariable.UpdaterName);
+        string updaterPath = System.IO.Path.Combine(System.Environment.CurrentDirectory, Static_BrandVariable.UpdaterName);
 
-        if (File.Exists(Path))
+        if (File.Exists(updaterPath))
         {
-            System.Diagnostics.Process.Start(Path);
+            System.Diagnostics.Process.Start(updaterPath);
 
         }
         else
@@ -39,10 +39,7 @@ public class UpdateScript : MonoBehaviour
     private IEnumerator OpenAPKLink()
     {
 
-        string DownloadFile = Static_BrandVariable.ApkName;
-
-
-        Application.OpenURL(Static_ServiceVariable.DownloadURL_APK + DownloadFile);
+        Application.OpenURL(Static_ServiceVariable.DownloadURL_APK + Static_BrandVariable.ApkName);
 
         yield return null;
 
